@@ -1,0 +1,29 @@
+/*
+ * Lets characters pass through a platform: when a collider enters this child trigger, its
+ * collisions with the parent's collider are ignored and both objects move to layer 0, and leaving
+ * restores both.
+ */
+using UnityEngine;
+
+public class SoftPlatform : MonoBehaviour
+{
+    LayerMask layerOld;
+
+    private void Awake()
+    {
+        // The child's own starting layer is saved and later given back to the parent too.
+        layerOld = gameObject.layer;
+    }
+
+    void OnTriggerEnter2D(Collider2D col)
+    {
+        Physics2D.IgnoreCollision(col, transform.parent.GetComponent<Collider2D>(), true);
+        gameObject.layer = gameObject.transform.parent.gameObject.layer = 0;
+    }
+
+    void OnTriggerExit2D(Collider2D col)
+    {
+        Physics2D.IgnoreCollision(col, transform.parent.GetComponent<Collider2D>(), false);
+        gameObject.layer = gameObject.transform.parent.gameObject.layer = layerOld;
+    }
+}

@@ -1,0 +1,15 @@
+/*
+ * Opens the configured url in the platform browser when OpenUrl runs.
+ */
+using UnityEngine;
+namespace TalleRex {
+    public class ButtonOpenURL : MonoBehaviour {
+
+        public string url = "http://studio-site.example/";
+
+        private void OpenUrl() {
+
+            Application.OpenURL(url);
+        }
+    }
+}
