@@ -15,7 +15,9 @@ namespace UnityEngine
         UpArrow = 273, DownArrow, RightArrow, LeftArrow, RightShift = 303, LeftShift, RightControl, LeftControl, RightAlt, LeftAlt,
         Mouse0 = 323, Mouse1, Mouse2,
         JoystickButton0 = 330, JoystickButton1, JoystickButton2, JoystickButton3, JoystickButton4, JoystickButton5,
-        JoystickButton6, JoystickButton7, JoystickButton8, JoystickButton9
+        JoystickButton6, JoystickButton7, JoystickButton8, JoystickButton9,
+        Joystick1Button0 = 350, Joystick1Button1, Joystick1Button2, Joystick1Button3,
+        Joystick2Button0 = 370, Joystick2Button1, Joystick2Button2, Joystick2Button3
     }
 
     public static class Input
