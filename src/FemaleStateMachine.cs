@@ -86,7 +86,7 @@ public class FemaleStateMachine : MonoBehaviour
             female.isMagneticAttracting = false;
 
             female.magAttRangeSprite.SetActive(false);
-            female.magAttRangeSprite.GetComponentInChildren<ParticleSystem>().Stop();
+            female.magAttRangeSprite.GetComponentInChildren<ParticleSystem>(true).Stop();
 
         }
     }
@@ -139,7 +139,7 @@ public class FemaleStateMachine : MonoBehaviour
                 MasterAudio.StopAllOfSound("SFX_Power_Fly_Loop_02");
 
                 glideParticles.SetActive(false);
-                glideParticles.GetComponentInChildren<ParticleSystem>().Stop();
+                glideParticles.GetComponentInChildren<ParticleSystem>(true).Stop();
             }
         }
     }

@@ -27,7 +27,10 @@ public abstract class GameTest : IDisposable
 
     public void Dispose()
     {
+        // a script that threw (Unity would log it and go on) fails the test
+        Exception error = EngineHost.errors.Count > 0 ? EngineHost.errors[0] : null;
         EngineHost.Reset();
+        Assert.True(error == null, error?.ToString());
         try { Directory.Delete(dataDir, true); } catch (IOException) { }
     }
 

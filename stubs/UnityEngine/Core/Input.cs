@@ -51,12 +51,14 @@ namespace UnityEngine
         public static float GetAxisRaw(string name)
         {
             KeyCode[] a = Axis(name);
-            return (GetKey(a[1]) ? 1f : 0f) - (GetKey(a[0]) ? 1f : 0f);
+            return (Side(a, 1, GetKey) ? 1f : 0f) - (Side(a, 0, GetKey) ? 1f : 0f);
         }
         public static float GetAxis(string name) { return GetAxisRaw(name); }
-        public static bool GetButton(string name) { return GetKey(Axis(name)[1]); }
-        public static bool GetButtonDown(string name) { return GetKeyDown(Axis(name)[1]); }
-        public static bool GetButtonUp(string name) { return GetKeyUp(Axis(name)[1]); }
+        public static bool GetButton(string name) { return Side(Axis(name), 1, GetKey); }
+        public static bool GetButtonDown(string name) { return Side(Axis(name), 1, GetKeyDown); }
+        public static bool GetButtonUp(string name) { return Side(Axis(name), 1, GetKeyUp); }
+        // an axis side (0 negative, 1 positive) is its key or, as in Unity's input manager, its alternative key
+        static bool Side(KeyCode[] a, int side, Func<KeyCode, bool> test) { return test(a[side]) || a.Length > side + 2 && test(a[side + 2]); }
 
         internal static class ProjectSettings
         {
@@ -69,7 +71,7 @@ namespace UnityEngine
                 {
                     string[] w = line.Split(' ');
                     if (w[0] == "layer") layers[int.Parse(w[1])] = string.Join(" ", w.Skip(2));
-                    else if (w[0] == "axis") axes[w[1]] = new[] { Parse(w[2]), Parse(w[3]) };
+                    else if (w[0] == "axis") axes[w[1]] = w.Skip(2).Select(Parse).ToArray();
                 }
             }
         }

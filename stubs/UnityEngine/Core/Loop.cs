@@ -82,13 +82,15 @@ namespace UnityEngine
         public static System.IO.TextWriter log;
         public static bool quitRequested;
         public static readonly List<string> openedURLs = new List<string>();
+        /// <summary>Exceptions the scripts threw (Unity logs them and goes on).</summary>
+        public static readonly List<Exception> errors = new List<Exception>();
 
         /// <summary>Destroys everything and puts the engine back to its start, for a new run.</summary>
         public static void Reset()
         {
             foreach (GameObject g in objects.ToList()) if (!g.destroyed && g.transform.parent == null) DestroyNow(g);
             objects.Clear(); destroyQueue.Clear(); routines.Clear(); invokes.Clear(); visible.Clear(); deferred.Clear();
-            deferDepth = 0; fixedAccum = 0; quitRequested = false; openedURLs.Clear();
+            deferDepth = 0; fixedAccum = 0; quitRequested = false; openedURLs.Clear(); errors.Clear();
             Time.timeScale = 1f; Time.fixedDeltaTime = 0.02f; Time.time = Time.unscaledTime = Time.fixedTime = Time.levelLoadTime = 0f; Time.frameCount = 0;
             Random.InitState(12345);
             Input.Reset();
@@ -223,8 +225,9 @@ namespace UnityEngine
             object[] args = n == 0 ? null : arg as object[] ?? new[] { arg };
             if (args != null && args.Length != n) args = n == 1 ? new[] { arg } : null;
             object r;
+            // as in Unity, an exception in a message is logged and the frame goes on
             try { r = m.Invoke(b, args); }
-            catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
+            catch (TargetInvocationException e) { errors.Add(e.InnerException); Debug.LogError(e.InnerException); return; }
             if (r is IEnumerator e2) StartRoutine(b, e2, null);
         }
 
@@ -325,7 +328,8 @@ namespace UnityEngine
             {
                 IEnumerator top = c.stack.Peek();
                 bool more;
-                more = top.MoveNext();
+                try { more = top.MoveNext(); }
+                catch (Exception e) { errors.Add(e); Debug.LogError(e); c.done = true; routines.Remove(c); return; }
                 if (c.done) return;
                 if (!more)
                 {

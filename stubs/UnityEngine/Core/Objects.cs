@@ -116,9 +116,10 @@ namespace UnityEngine
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
         public T GetComponentInChildren<T>(bool includeInactive) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
+        // the object it is called on is searched even when inactive, as Unity does; inactive children only with includeInactive
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
-            return transform.Subtree().Where(t => includeInactive || t.gameObject.activeInHierarchy)
+            return transform.Subtree().Where(t => includeInactive || t == transform || t.gameObject.activeInHierarchy)
                 .SelectMany(t => t.gameObject.GetComponents<T>()).ToArray();
         }
         public T GetComponentInParent<T>()
@@ -210,7 +211,7 @@ namespace UnityEngine
                 MonoBehaviour mb = this as MonoBehaviour;
                 if (mb == null || go == null || !go.activeInHierarchy) return;
                 if (value) { EngineHost.AwakeComponent(mb); }
-                else EngineHost.Call(mb, "OnDisable", null);
+                else if (mb.awoken) EngineHost.Call(mb, "OnDisable", null);
             }
         }
         public bool isActiveAndEnabled { get { return isEnabled && go != null && go.activeInHierarchy; } }
