@@ -7,7 +7,7 @@ namespace TalleRex {
 
         public string url = "http://studio-site.example/";
 
-        private void OpenUrl() {
+        public void OpenUrl() {
 
             Application.OpenURL(url);
         }
