@@ -22,6 +22,8 @@ public abstract class GameTest : IDisposable
                 if (!f.IsInitOnly && !f.IsLiteral && !t.ContainsGenericParameters)
                     f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
         EngineHost.Reset();
+        DarkTonic.MasterAudio.MasterAudio.Playing.Clear();
+        DarkTonic.MasterAudio.MasterAudio.FiredCustomEvents.Clear();
         Scenes.Register();
     }
 

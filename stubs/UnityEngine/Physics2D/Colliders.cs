@@ -1,6 +1,6 @@
 // Stand-in for Unity's colliders (Collider2D, BoxCollider2D, CircleCollider2D, CapsuleCollider2D, PolygonCollider2D,
 // EdgeCollider2D, the 3D BoxCollider) and physics materials. Every 2D collider is an axis-aligned box from its
-// offset and size (or radius) and its transform's position and lossy scale; rotation is not taken into account.
+// offset and size (or radius) and its transform's position and lossy scale; rotation counts only for raycasts.
 namespace UnityEngine
 {
     public class Collider2D : Behaviour

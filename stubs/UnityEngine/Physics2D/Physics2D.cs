@@ -1,6 +1,7 @@
 // Stand-in for Unity's 2D physics: Physics2D (contacts, IgnoreCollision, OverlapBox, OverlapCircle, Raycast),
 // Collision2D and RaycastHit2D. No solver: each fixed step moves bodies by velocity, then finds overlapping
-// collider boxes and sends trigger / collision Enter, Stay and Exit messages.
+// collider boxes and sends trigger / collision Enter, Stay and Exit messages. Raycast alone takes a box's turn
+// about z into account, so a slope gives a slanted normal.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -114,15 +115,24 @@ namespace UnityEngine
             foreach (Collider2D c in Colliders(layerMask))
             {
                 c.GetBox(out Vector2 min, out Vector2 max);
+                // the ray in the frame of the box turned about z (a slope), then the hit's normal back
+                float a = -c.transform.eulerAngles.z * Mathf.Deg2Rad;
+                Vector2 centre = (min + max) / 2f, o = Turn(origin - centre, a) + centre, dl = Turn(d, a);
                 // starting inside a box hits it at distance 0, normal against the ray
                 float near = 0f, far = distance;
-                Vector2 normal = new Vector2(-d.x, -d.y);
-                if (!Slab(origin.x, d.x, min.x, max.x, ref near, ref far, ref normal, new Vector2(-Mathf.Sign(d.x), 0f))) continue;
-                if (!Slab(origin.y, d.y, min.y, max.y, ref near, ref far, ref normal, new Vector2(0f, -Mathf.Sign(d.y)))) continue;
+                Vector2 normal = new Vector2(-dl.x, -dl.y);
+                if (!Slab(o.x, dl.x, min.x, max.x, ref near, ref far, ref normal, new Vector2(-Mathf.Sign(dl.x), 0f))) continue;
+                if (!Slab(o.y, dl.y, min.y, max.y, ref near, ref far, ref normal, new Vector2(0f, -Mathf.Sign(dl.y)))) continue;
                 if (best.collider != null && near >= best.distance) continue;
-                best = new RaycastHit2D { collider = c, distance = near, normal = normal, point = new Vector2(origin.x + d.x * near, origin.y + d.y * near) };
+                best = new RaycastHit2D { collider = c, distance = near, normal = Turn(normal, -a), point = new Vector2(origin.x + d.x * near, origin.y + d.y * near) };
             }
             return best;
+        }
+
+        static Vector2 Turn(Vector2 v, float a)
+        {
+            float c = Mathf.Cos(a), s = Mathf.Sin(a);
+            return new Vector2(v.x * c - v.y * s, v.x * s + v.y * c);
         }
 
         static bool Slab(float o, float d, float min, float max, ref float near, ref float far, ref Vector2 normal, Vector2 face)
