@@ -5,6 +5,7 @@ using UnityEngine;
 
 namespace Spine.Unity
 {
+    [RequireComponent(typeof(MeshRenderer))]
     public class SkeletonRenderer : MonoBehaviour
     {
         [System.NonSerialized]

@@ -387,11 +387,12 @@ public class EnemyCameraEffectTests : GameTest
         Master();
         Camera cam = Camera.main;
         Assert.Equal(-100f, cam.transform.position.x, 1); // between them
-        Assert.Equal(200f * 0.95f * 1080f / 1920f, cam.orthographicSize, 1);
-        Place(gc.female, -1000f, 105f);
+        Assert.Equal(650f, cam.orthographicSize, 1); // the scene's closest zoom
+        Place(gc.female, -1500f, 105f);
         Frames(1);
-        Assert.Equal(-500f, cam.transform.position.x, 1);
-        Assert.Equal(1000f * 0.95f * 1080f / 1920f, cam.orthographicSize, 1);
+        Assert.Equal(-750f, cam.transform.position.x, 1);
+        Assert.Equal(1500f * 0.95f * 1080f / 1920f, cam.orthographicSize, 1);
+        Place(gc.female, -100f, 105f);
         Place(gc.male, 100f, 905f);
         Frames(2);
         Assert.Equal(800f, cam.orthographicSize, 1); // the height apart wins
@@ -519,16 +520,13 @@ public class EnemyCameraEffectTests : GameTest
     public void J63_ArrowsPointAtAnOffScreenCharacterAndTrackersTurn()
     {
         Master();
-        cCam.minZoomDistance = 650f;
         GameObject maleArrow = null, femaleArrow = null;
         OffScreenArrows arrow = null;
         LookAt malePivot = null, femalePivot = null;
         EngineHost.Build(() =>
         {
-            gc.male.AddComponent<MeshRenderer>(); // the Spine skeletons' renderers
-            gc.female.AddComponent<MeshRenderer>();
-            maleArrow = Scenes.Obj("Male Arrow", Vector3.zero);
-            femaleArrow = Scenes.Obj("Female Arrow", Vector3.zero);
+            maleArrow = Scenes.Obj("Male Arrow", Vector3.zero, null, false);
+            femaleArrow = Scenes.Obj("Female Arrow", Vector3.zero, null, false);
             gc.male.AddComponent<MaleOffScreenArrow>().maleArrow = maleArrow;
             gc.female.AddComponent<FemaleOffScreenArrow>().femaleArrow = femaleArrow;
             arrow = Scenes.Obj("Off Screen Arrow", Vector3.zero).AddComponent<OffScreenArrows>();
