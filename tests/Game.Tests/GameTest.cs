@@ -21,7 +21,6 @@ public abstract class GameTest : IDisposable
             foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
                 if (!f.IsInitOnly && !f.IsLiteral && !t.ContainsGenericParameters)
                     f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-        EngineHost.Reset();
         DarkTonic.MasterAudio.MasterAudio.Playing.Clear();
         DarkTonic.MasterAudio.MasterAudio.FiredCustomEvents.Clear();
         Scenes.Register();

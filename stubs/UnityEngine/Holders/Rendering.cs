@@ -32,12 +32,8 @@ namespace UnityEngine
             {
                 Camera cam = Camera.main;
                 if (!enabled || !gameObject.activeInHierarchy || cam == null) return false;
-                Vector3 min = cam.ViewportToWorldPoint(new Vector3(0f, 0f, 0f));
-                Vector3 max = cam.ViewportToWorldPoint(new Vector3(1f, 1f, 0f));
-                Vector3 p = transform.position;
                 Vector3 s = transform.lossyScale;
-                float hx = Mathf.Abs(s.x) / 2f, hy = Mathf.Abs(s.y) / 2f;
-                return p.x + hx >= min.x && p.x - hx <= max.x && p.y + hy >= min.y && p.y - hy <= max.y;
+                return cam.InView(new Bounds(transform.position, new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z))));
             }
         }
     }
