@@ -11,6 +11,7 @@ public class CameraFollowTwoObjects : MonoBehaviour
 
     void Update()
     {
+        SetCameraPos();
     }
 
     void SetCameraPos()

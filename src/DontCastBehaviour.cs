@@ -1,7 +1,7 @@
 /*
  * The male's clone predictor. MaleStateMachine shows or hides its renderer through
- * PredictorVisibility, and casts no clone while isColliding, which is true while anything
- * overlaps the predictor's trigger.
+ * PredictorVisibility, and casts no clone while isColliding, which is true while a solid
+ * collider overlaps the predictor's trigger (other triggers, such as a lever's zone, do not block).
  */
 using UnityEngine;
 
@@ -24,12 +24,14 @@ public class DontCastBehaviour : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D other)
     {
+        if (other.isTrigger) return;
         overlaps++;
         isColliding = true;
     }
 
     void OnTriggerExit2D(Collider2D other)
     {
+        if (other.isTrigger) return;
         overlaps--;
         isColliding = overlaps > 0;
     }

@@ -1,9 +1,9 @@
 /*
  * The persistent game controller: the first copy is kept across scene loads and later copies
  * destroy themselves (after telling it to find the characters again). It holds the characters,
- * the checkpoint state, the shrine and skill flags and the save file, toggles the pause with the
- * Pause key outside the main menu, and applies the audio and display settings of the menu on
- * screen to the mixer, the ambient light and PlayerPrefs.
+ * the checkpoint state, the shrine and skill flags and the save file, pauses with the Pause key
+ * where there is gameplay (not in the main menu or the credits; the pause menu's Resume unpauses),
+ * and applies the audio and display settings of the menu on screen to the mixer and the ambient light.
  */
 using System.Collections.Generic;
 using System.IO;
@@ -47,7 +47,7 @@ public class GameController : MonoBehaviour
     [Header("Settings")]
     public AudioMixerGroup MixGroup;
 
-    //mixer parameters and PlayerPrefs keys of the master, music and sfx sliders
+    //mixer parameters of the master, music and sfx sliders
     private static readonly string[] volumeNames = { "MasterVolume", "MusicVolume", "SFXVolume" };
     private const float defaultVolume = 0f;
     private const float defaultBrightness = 1f;
@@ -70,9 +70,10 @@ public class GameController : MonoBehaviour
 
     private void Update()
     {
-        if (SceneManager.GetActiveScene().name != "MainMenu" && cInput.GetButtonDown("Pause"))
+        string scene = SceneManager.GetActiveScene().name;
+        if (scene != "MainMenu" && scene != "Credits" && cInput.GetButtonDown("Pause"))
         {
-            isPaused = !isPaused;
+            isPaused = true;
         }
 
         if (isPaused)
@@ -211,7 +212,6 @@ public class GameController : MonoBehaviour
     {
         float volume = MenuSlider(index).value;
         MixGroup.audioMixer.SetFloat(volumeNames[index], volume);
-        PlayerPrefs.SetFloat(volumeNames[index], volume);
     }
 
     public void ChangeMasterVolume()
@@ -242,7 +242,6 @@ public class GameController : MonoBehaviour
     {
         float brightness = MenuSlider(3).value;
         RenderSettings.ambientLight = new Color(brightness, brightness, brightness);
-        PlayerPrefs.SetFloat("Brightness", brightness);
     }
 
     public void DisplayRestoreDefaultsButton()

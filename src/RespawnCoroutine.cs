@@ -11,10 +11,14 @@ public static class RespawnCoroutine
 {
     const float pauseTime = 0.5f;
     const float fadeSpeed = 2f;
+    static StaticCoroutine runner;
 
+    //one death brings one respawn, though both colliders of a character touch the hazard
     public static void CharacterRespawn()
     {
-        StaticCoroutine.DoCoroutine(Respawn());
+        if (runner != null && runner == StaticCoroutine.instance) return;
+        runner = StaticCoroutine.instance;
+        StaticCoroutine.DoCoroutine(Respawn(), () => runner = null);
     }
 
     static IEnumerator Respawn()

@@ -462,7 +462,7 @@ public class CharacterTests : GameTest
     [Fact]
     public void J29_MaleSpectralClone()
     {
-        Play();
+        Play(() => Box("Hint Zone", new Vector3(120f, 105f, 0f), "Untagged", new Vector2(200f, 200f)));   // a trigger does not block
         male.UnlockClone();
         male.Energy = 100f;
         MaleStateMachine sm = male.GetComponent<MaleStateMachine>();
@@ -595,6 +595,7 @@ public class CharacterTests : GameTest
         Down(KeyCode.F);
         for (int i = 0; i < 200 && !CharacterDeath.isDead; i++) Frames(1);
         Up(KeyCode.F);
+        float died = Time.time;
         Assert.True(CharacterDeath.isDead);
         Assert.Equal(0.5f, Time.timeScale);
         Assert.False(cam.GetComponent<ComplexCamera>().enabled);
@@ -604,6 +605,7 @@ public class CharacterTests : GameTest
         Assert.False(CharacterDeath.GUICanvas.activeSelf);
 
         for (int i = 0; i < 300 && !CharacterDeath.charactersAreMoving; i++) Frames(1);
+        Assert.InRange(Time.time - died, 0.95f, 1.05f);   // one respawn (both colliders touched): 0.5 s, then a 0.5 s fade
         Vector3 checkpoint = GameController.gController.currentCheckPoint;
         Assert.Equal(800f, checkpoint.x);
         Assert.Equal(checkpoint, male.transform.position);

@@ -145,25 +145,25 @@ public class EnemyCameraEffectTests : GameTest
     public void J56_SnakeWarnsLungesKnocksBackAndStuns()
     {
         Master();
-        Place(gc.female, 2000f, 105f); // in front of the male, whose clone predictor would hide him
-        Place(gc.male, 1800f, 105f);
+        Place(gc.male, 2000f, 105f); // facing the snake, his clone predictor before him
+        Place(gc.female, 1800f, 105f);
         SnakeController snake = Snake(2800f);
         Frames(2);
         Assert.Equal(SnakeController.SnakeStates.PATROL, snake.curState);
         Assert.True(snake.isOnGround);
         Assert.Equal(-200f, snake.GetComponent<Rigidbody2D>().velocity.x);
         SnakeController.SnakeStates seen = snake.curState;
-        for (int i = 0; i < 300 && !gc.femaleDM.isStuned; i++) { Frames(1); if (snake.curState == SnakeController.SnakeStates.WARN) seen = snake.curState; }
+        for (int i = 0; i < 300 && !gc.maleDM.isStuned; i++) { Frames(1); if (snake.curState == SnakeController.SnakeStates.WARN) seen = snake.curState; }
         Assert.Equal(SnakeController.SnakeStates.WARN, seen);
-        Assert.True(gc.femaleDM.isStuned);
+        Assert.True(gc.maleDM.isStuned);
         Assert.True(cCam.shake);
-        Assert.True(gc.female.GetComponent<Rigidbody2D>().velocity.x < -500f);
+        Assert.True(gc.male.GetComponent<Rigidbody2D>().velocity.x < -500f);
         Frames(2);
         Assert.Equal(SnakeController.SnakeStates.IDLE, snake.curState);
         EngineHost.RunSeconds(4.5f);
-        Assert.True(gc.femaleDM.isStuned);
+        Assert.True(gc.maleDM.isStuned);
         EngineHost.RunSeconds(1f);
-        Assert.False(gc.femaleDM.isStuned);
+        Assert.False(gc.maleDM.isStuned);
         Assert.Equal(SnakeController.SnakeStates.IDLE, snake.curState);
         EngineHost.RunSeconds(1f);
         Assert.Equal(SnakeController.SnakeStates.PATROL, snake.curState);
@@ -506,7 +506,6 @@ public class EnemyCameraEffectTests : GameTest
         Assert.Equal(mid.y, two.transform.position.y, 1f);
         Assert.Equal(-1000f, two.transform.position.z);
         Assert.Equal(12f, two.GetComponent<Camera>().orthographicSize); // far apart: the largest size
-        pair.SendMessage("SetCameraPos");
         Assert.Equal(new Vector3(mid.x, mid.y, -10f), pair.transform.position);
     }
 

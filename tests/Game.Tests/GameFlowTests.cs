@@ -251,6 +251,19 @@ public class GameFlowTests : GameTest
     }
 
     [Fact]
+    public void J6_CoopChosenInTheMenuHoldsAfterNewGame()
+    {
+        MenuManager menu = OpenMenu();
+        menu.SwapToCoopMode();
+        menu.LoadLevelOne();
+        Frames(3);
+        Assert.Equal("Tutorial", Active);
+        EngineHost.Hold(KeyCode.Joystick1Button0);   // the first pad's A: the male's co-op jump
+        Frames(1);
+        Assert.True(cInput.GetButton("MaleJump"));
+    }
+
+    [Fact]
     public void J6_SavedCoopChoiceRulesTheGameAndPauseMenu()
     {
         PlayerPrefs.SetInt("isCoop", 1);
@@ -299,15 +312,16 @@ public class GameFlowTests : GameTest
         float v;
         Assert.True(GC.MixGroup.audioMixer.GetFloat("MusicVolume", out v));
         Assert.Equal(-20f, v);
-        Assert.Equal(-30f, PlayerPrefs.GetFloat("SFXVolume"));
-        Assert.Equal(-10f, PlayerPrefs.GetFloat("MasterVolume"));
+        GC.MixGroup.audioMixer.GetFloat("SFXVolume", out v);
+        Assert.Equal(-30f, v);
         Assert.Same(GC.MixGroup, new LoopingAudioSource(menu, Scenes.Clip("Rain", 1f)).AudioSource.outputAudioMixerGroup);
 
         menu.AudioReset();
         GC.MixGroup.audioMixer.GetFloat("MasterVolume", out v);
         Assert.Equal(0f, v);
         Assert.Equal(0f, menu.SFXVolumeSlider.value);
-        Assert.Equal(0f, PlayerPrefs.GetFloat("MusicVolume", 1f));
+        GC.MixGroup.audioMixer.GetFloat("MusicVolume", out v);
+        Assert.Equal(0f, v);
     }
 
     [Fact]
@@ -318,7 +332,6 @@ public class GameFlowTests : GameTest
         ui.brightnessSlider.value = 0.4f;
         ui.Brightness();
         Assert.Equal(new Color(0.4f, 0.4f, 0.4f), RenderSettings.ambientLight);
-        Assert.Equal(0.4f, PlayerPrefs.GetFloat("Brightness"));
         ui.DisplayReset();
         Assert.Equal(1f, ui.brightnessSlider.value);
         Assert.Equal(Color.white, RenderSettings.ambientLight);
@@ -357,8 +370,9 @@ public class GameFlowTests : GameTest
         Assert.False(credits.fadePanel.gameObject.activeSelf);
 
         Assert.False(credits.skipButton.activeSelf);
-        Press(KeyCode.Return);
+        Press(KeyCode.Escape);   // no pause here
         Assert.True(credits.skipButton.activeSelf);
+        Assert.False(GC.isPaused);
         EngineHost.RunSeconds(4f);
         Assert.False(credits.skipButton.activeSelf);
         credits.LoadMainMenu();
@@ -372,6 +386,8 @@ public class GameFlowTests : GameTest
         UIController ui = OpenGame();
         Grayscale gray = Camera.main.GetComponent<Grayscale>();
         Press(KeyCode.Escape);
+        Assert.True(GC.isPaused && gray.enabled && ui.pauseMenuPanel.activeSelf);
+        Press(KeyCode.Escape);   // only Resume unpauses
         Assert.True(GC.isPaused && gray.enabled && ui.pauseMenuPanel.activeSelf);
         Assert.Equal(0f, Time.timeScale);
         ui.ResumeGameClicked();
@@ -411,12 +427,10 @@ public class GameFlowTests : GameTest
     public void J12_PauseMenuCancelStepsBackOnePanel(string buttons, string back)
     {
         UIController ui = OpenGame();
-        EngineHost.Hold(KeyCode.JoystickButton7);   // the pad's Start pauses, its B cancels
-        Frames(1);
-        EngineHost.Release(KeyCode.JoystickButton7);
+        Press(KeyCode.Escape);   // the keyboard's Escape is both Pause and Cancel
         GameObject[] panels = { ui.pauseMenuPanel, ui.optionsPanel, ui.audioPanel, ui.displayPanel, ui.controlsPanel, ui.exitConfirmPanel };
         foreach (string b in buttons.Split(',')) typeof(UIController).GetMethod(b).Invoke(ui, null);
-        Press(KeyCode.JoystickButton1);
+        Press(KeyCode.Escape);
         GameObject expected = (GameObject)typeof(UIController).GetField(back).GetValue(ui);
         Assert.Equal(new[] { expected }, panels.Where(p => p.activeSelf));
         Assert.True(GC.isPaused);

@@ -859,8 +859,11 @@ public class WorldTests : GameTest
         Assert.True(zone.isOnAntiGravity && Male.GetComponent<MaleStateMachine>().isOnAntiGrav);
         Assert.True(Male.body2D.gravityScale == -100 && Male.speedVertical == -700);
         Assert.True(Male.GetComponent<SkeletonAnimation>().skeleton.flipX);
+        Transform grab = Male.grab_parentObject;
+        float above = Vector3.Distance(grab.position, Male.transform.position);
         EngineHost.RunSeconds(0.6f);
-        Assert.Equal(-180f, Male.transform.rotation.z);
+        Assert.Equal(-1f, Male.transform.rotation.z);   // (x, y, -180, 0) normalised: 180° about z
+        Assert.Equal(above, Vector3.Distance(grab.position, Male.transform.position), 1f);
         Hold(1, FemaleInteract);             // she takes it over
         Assert.True(Female.body2D.gravityScale == -100 && Male.body2D.gravityScale == 100);
         Assert.False(Male.GetComponent<MaleStateMachine>().isOnAntiGrav);

@@ -2,7 +2,7 @@
 // through which a host (the start in examples/, a test) registers build settings and scene builders, holds keys
 // and steps frames. Message order per frame: Start, FixedUpdate + 2D physics (at the fixed step), Update,
 // Invoke timers and coroutines, LateUpdate, camera pass (visibility, OnRenderImage, OnGUI), end-of-frame
-// coroutines, destroys, scene loads.
+// coroutines, destroys, scene loads (and what their Awake destroyed).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -104,7 +104,7 @@ namespace UnityEngine
         /// <summary>How a scene is built when it loads: the objects the editor would have laid out.</summary>
         public static void RegisterScene(string sceneName, Action build) { SceneManager.builders[sceneName] = build; }
         /// <summary>Opens a scene as the player opens the first one, at once.</summary>
-        public static void Open(string sceneName) { SceneManager.LoadScene(sceneName); SceneManager.ProcessLoads(); }
+        public static void Open(string sceneName) { SceneManager.LoadScene(sceneName); LoadScenes(); }
 
         /// <summary>Builds objects as a scene file would: Awake and OnEnable run once all of them are laid out.</summary>
         public static void Build(Action build)
@@ -188,12 +188,23 @@ namespace UnityEngine
             Each("OnGUI");
             RunRoutines(c => c.atEnd);
 
+            DestroyQueued();
+            LoadScenes();
+        }
+
+        static void DestroyQueued()
+        {
             while (destroyQueue.Count > 0)
             {
                 List<Object> q = destroyQueue.ToList(); destroyQueue.Clear();
                 foreach (Object o in q) DestroyNow(o);
             }
+        }
+        // as in Unity, an object of a loaded scene destroyed in its Awake or OnEnable never starts
+        static void LoadScenes()
+        {
             SceneManager.ProcessLoads();
+            DestroyQueued();
         }
 
         static IEnumerable<MonoBehaviour> Behaviours()

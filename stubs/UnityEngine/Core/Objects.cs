@@ -265,6 +265,12 @@ namespace UnityEngine
             localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
         }
         static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
+        // Unity normalises a rotation given to a transform; a zero one is the identity
+        static Quaternion Normalized(Quaternion q)
+        {
+            float m = Mathf.Sqrt(q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w);
+            return m == 0f ? Quaternion.identity : new Quaternion(q.x / m, q.y / m, q.z / m, q.w / m);
+        }
 
         public Vector3 position
         {
@@ -274,7 +280,7 @@ namespace UnityEngine
         public Quaternion rotation
         {
             get { return parentT == null ? localRotation : parentT.rotation * localRotation; }
-            set { localRotation = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value; }
+            set { value = Normalized(value); localRotation = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value; }
         }
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
