@@ -64,7 +64,7 @@ public class CharacterTests : GameTest
         GameObject g = Scenes.Obj(layer, at);
         g.tag = "Animal";
         g.layer = LayerMask.NameToLayer(layer);
-        g.AddComponent<Rigidbody2D>();
+        Scenes.Add<Rigidbody2D>(g, b => b.gravityScale = 100f);
         Scenes.Add<BoxCollider2D>(g, c => c.size = new Vector2(80f, 120f));
         g.AddComponent<SkeletonAnimator>();
         g.AddComponent<Animator>();
@@ -107,15 +107,16 @@ public class CharacterTests : GameTest
         VeldazoScript other = null;
         Play(() =>
         {
-            GameObject g = Scenes.Obj("Veldazo", new Vector3(0f, 105f, 0f));
-            g.AddComponent<Rigidbody2D>();
+            GameObject g = Scenes.Obj("Veldazo", new Vector3(0f, 0f, 0f));
+            Scenes.Add<Rigidbody2D>(g, b => b.gravityScale = 100f);
+            Scenes.Add<BoxCollider2D>(g, c => { c.size = new Vector2(60f, 180f); c.offset = new Vector2(0f, 90f); });
             other = Scenes.Add<VeldazoScript>(g, v => v.isMale = true);
         });
         Down(KeyCode.F);
         Frames(30);
         Assert.True(male.isRunning);
-        Assert.Equal(500f, male.body2D.velocity.x);
-        Assert.Equal(250f, male.transform.position.x, 0);
+        Assert.Equal(500f - GroundFriction, male.body2D.velocity.x, 3);
+        Assert.Equal(25 * (500f - GroundFriction) * 0.02f, male.transform.position.x, 0);   // 25 steps
         Assert.Equal(male.transform.position.x, other.transform.position.x);
         Up(KeyCode.F);
         Hold(5, KeyCode.S);
@@ -146,6 +147,18 @@ public class CharacterTests : GameTest
     }
 
     [Fact]
+    public void J19_AJumpRisesAboutACharactersHeightAndLands()
+    {
+        Play();
+        Hold(1, KeyCode.W);
+        float top = 0f;
+        for (int i = 0; i < 120; i++) { Frames(1); top = Mathf.Max(top, male.transform.position.y); }
+        Assert.InRange(top, 180f, 260f);
+        Assert.Equal(0f, male.transform.position.y, 0);   // back on the ground
+        Assert.True(male.isOnGround && male.body2D.velocity.y == 0f);
+    }
+
+    [Fact]
     public void J20_CrouchAndRoll()
     {
         Play();
@@ -156,7 +169,7 @@ public class CharacterTests : GameTest
         float energy = male.Energy;
         Hold(1, KeyCode.W);
         Assert.True(male.isRolling);
-        Assert.Equal(1500f, male.body2D.velocity.x);
+        Assert.Equal(1500f - GroundFriction, male.body2D.velocity.x, 3);
         Assert.InRange(male.Energy, energy - 42f, energy - 41.5f);
         Frames(35);
         Assert.False(male.isRolling);
@@ -198,7 +211,7 @@ public class CharacterTests : GameTest
             GameObject g = Box("Crate", new Vector3(100f, 50f, 0f), "Drag", new Vector2(220f, 100f));
             g.layer = LayerMask.NameToLayer("Ground");
             Scenes.Add<BoxCollider2D>(g, c => c.size = new Vector2(100f, 100f));
-            crate = g.AddComponent<Rigidbody2D>();
+            crate = Scenes.Add<Rigidbody2D>(g, b => b.gravityScale = 100f);
         });
         Down(KeyCode.A);
         Frames(3);
@@ -207,7 +220,7 @@ public class CharacterTests : GameTest
         Frames(30);
         Assert.True(male.isWalking);
         Assert.True(male.isFacingRight);
-        Assert.Equal(-75f, male.transform.position.x, 0);
+        Assert.Equal(-25 * (150f - GroundFriction) * 0.02f, male.transform.position.x, 0);   // 25 steps
         Assert.Equal(100f, crate.transform.position.x - male.transform.position.x, 0);
         Assert.True(Playing("SFX_Power_Drag_Loop_01"));
         Up(KeyCode.S, KeyCode.A);
@@ -281,7 +294,7 @@ public class CharacterTests : GameTest
         Frames(60);
         Assert.Equal(7f, male.Energy, 1);   // 200 apart: 7 a second
         Assert.Equal(7f, female.Energy, 1);
-        female.transform.position = new Vector3(-900f, 105f, 0f);
+        female.transform.position = new Vector3(-900f, 0f, 0f);
         male.Energy = 0f;
         Frames(60);
         Assert.Equal(5f, male.Energy, 1);   // 900 apart: 5 a second
@@ -289,12 +302,18 @@ public class CharacterTests : GameTest
         Frames(60);
         Assert.Equal(100f, male.Energy);
 
-        male.FreezeMovement(true);
-        Hold(30, KeyCode.F);
-        Assert.Equal(0f, male.transform.position.x);
+        Down(KeyCode.F);
+        Frames(30);
+        male.FreezeMovement(true);           // frozen while running: the key does nothing, the ground's friction stops him
+        Frames(90);
+        Assert.Equal(0f, male.body2D.velocity.x);
+        float x = male.transform.position.x;
+        Frames(30);
+        Assert.Equal(x, male.transform.position.x);
         male.FreezeMovement(false);
-        Hold(30, KeyCode.F);
-        Assert.True(male.transform.position.x > 200f);
+        Frames(30);
+        Up(KeyCode.F);
+        Assert.True(male.transform.position.x > x + 200f);
     }
 
     [Fact]
@@ -308,9 +327,9 @@ public class CharacterTests : GameTest
         GameObject particles = female.GetComponent<FemaleStateMachine>().glideParticles;
         Frames(2);
         Down(KeyCode.O);
-        Frames(10);
+        Frames(30);
         Assert.True(female.isGlide);
-        Assert.InRange(female.body2D.velocity.y, -150f, -0.5f);
+        Assert.InRange(female.body2D.velocity.y, -160f, -0.5f);
         Assert.True(particles.activeSelf && particles.GetComponent<ParticleSystem>().isPlaying);
         Assert.True(Playing("SFX_Power_Fly_Loop_02"));
         Assert.True(female.Energy < 100f);
@@ -323,9 +342,10 @@ public class CharacterTests : GameTest
         Assert.False(Playing("SFX_Power_Fly_Loop_02"));
 
         // FemGlide: interact held while falling slows the fall too
-        float fall = female.body2D.velocity.y;
+        float fall = female.body2D.velocity.y, gravity = female.body2D.gravityScale;
         Hold(1, KeyCode.Semicolon);
-        Assert.InRange(female.body2D.velocity.y, fall / 1.2f - 0.01f, -0.5f);
+        Assert.Equal(gravity / 2f, female.body2D.gravityScale);
+        Assert.InRange(female.body2D.velocity.y, fall, -0.5f);
     }
 
     [Fact]
@@ -354,8 +374,8 @@ public class CharacterTests : GameTest
         AnimalWhisper monkey = null;
         Play(() =>
         {
-            monkey = Animal("Monkey", new Vector3(-350f, 100f, 0f));
-            Identified(Box("Vine", new Vector3(-350f, 600f, 0f), "Climbable", new Vector2(300f, 200f)), "VineVertical");
+            monkey = Animal("Monkey", new Vector3(-350f, 60f, 0f));
+            Identified(Box("Vine", new Vector3(-350f, 250f, 0f), "Climbable", new Vector2(300f, 200f)), "VineVertical");   // within a jump
         });
         Rigidbody2D body = monkey.GetComponent<Rigidbody2D>();
         Animator anim = monkey.GetComponent<Animator>();
@@ -373,14 +393,14 @@ public class CharacterTests : GameTest
 
         Down(KeyCode.L);   // idle -> move
         Frames(10);
-        Assert.Equal(300f, body.velocity.x);
+        Assert.Equal(300f - GroundFriction, body.velocity.x, 3);
         Assert.True(monkey.GetComponent<SkeletonAnimator>().skeleton.flipX && anim.GetBool("isWalking"));
         Up(KeyCode.L);
         Frames(3);
         Assert.Equal(0f, body.velocity.x);
         Press(KeyCode.O);   // idle -> jump -> in the air
-        Frames(5);
-        Assert.Equal(600f, body.velocity.y);
+        Frames(10);
+        Assert.InRange(body.velocity.y, 300f, 600f);   // jumped at 600, slowed by gravity since
         Assert.True(anim.GetBool("inAir"));
         Down(KeyCode.Semicolon);   // up into the vine: climb
         Frames(40);
@@ -406,12 +426,12 @@ public class CharacterTests : GameTest
     public void J27_NoWhisperOutOfRangeOrWithoutEnergy()
     {
         AnimalWhisper monkey = null;
-        Play(() => monkey = Animal("Monkey", new Vector3(-750f, 100f, 0f)));
+        Play(() => monkey = Animal("Monkey", new Vector3(-750f, 60f, 0f)));
         female.UnlockWhisper();
         female.Energy = 100f;
         Hold(2, KeyCode.K, KeyCode.Semicolon);
         Assert.False(female.isWhisper);   // 550 away
-        monkey.transform.position = new Vector3(-350f, 100f, 0f);
+        monkey.transform.position = new Vector3(-350f, 60f, 0f);
         female.Energy = 40f;
         Hold(2, KeyCode.K, KeyCode.Semicolon);
         Assert.False(female.isWhisper);   // too little energy
@@ -423,7 +443,7 @@ public class CharacterTests : GameTest
     public void J27_WhisperedSnakeIsHandedBackWhenEnergyRunsOut()
     {
         AnimalWhisper snake = null;
-        Play(() => snake = Animal("Snake", new Vector3(-350f, 100f, 0f)));
+        Play(() => snake = Animal("Snake", new Vector3(-350f, 60f, 0f)));
         SnakeController own = snake.GetComponent<SnakeController>();
         female.GetComponent<WhisperController>().animalEnergyDrain = 50f;
         female.UnlockWhisper();
@@ -449,7 +469,7 @@ public class CharacterTests : GameTest
         Frames(70);   // a second on the ground first
         Hold(1, KeyCode.A, KeyCode.E);
         Assert.True(male.castingSprint);
-        Assert.Equal(1500f, male.body2D.velocity.x);
+        Assert.Equal(1500f - GroundFriction, male.body2D.velocity.x, 3);
         Assert.InRange(male.Energy, 70f, 71f);
         Frames(15);
         Assert.True(fx.image1.activeSelf && fx.image2.activeSelf && fx.image3.activeSelf && fx.sprint.isPlaying);
@@ -473,7 +493,7 @@ public class CharacterTests : GameTest
         Assert.True(predictor.enabled);
         Hold(1, KeyCode.A);
         GameObject first = Assert.Single(sm.specClones);
-        Assert.Equal(sm.spawner.position, first.transform.position);
+        Assert.Equal(0f, Vector3.Distance(sm.spawner.position, first.transform.position), 0);
         Assert.InRange(male.Energy, 70f, 71f);
         Frames(70);
         Hold(1, KeyCode.A);
@@ -509,7 +529,7 @@ public class CharacterTests : GameTest
         Assert.False(slam.isPlaying);
         for (int i = 0; i < 60 && !male.isOnGround; i++) Frames(1);
         Assert.True(slam.isPlaying);
-        Assert.InRange(slam.transform.position.y, 95f, 116f);
+        Assert.InRange(slam.transform.position.y, -1f, 50f);   // at his feet, as the ground check finds the ground
         Assert.Equal(1f, slam.transform.localScale.x);
         Assert.True(Playing("SFX_Power_Slam_01"));
     }
@@ -526,7 +546,7 @@ public class CharacterTests : GameTest
         Assert.Equal("Run", Clip(male));
         Assert.Equal(4f, male.GetComponent<SkeletonAnimation>().state.GetCurrent(0).TimeScale);
         Assert.True(anim.GetBool("Running"));
-        Assert.Equal(500f, anim.GetFloat("HorizontalSpeed"));
+        Assert.Equal(500f - GroundFriction, anim.GetFloat("HorizontalSpeed"), 3);
         Up(KeyCode.F);
         Down(KeyCode.D);
         Frames(5);
@@ -545,13 +565,12 @@ public class CharacterTests : GameTest
     [Fact]
     public void J32_SlopesPushTheCharacterUpARamp()
     {
-        Play(() => Scenes.Ground("Ramp", 220f, 120f, 300f, 20f).transform.rotation = Quaternion.Euler(0f, 0f, 20f));
-        Frames(2);
-        Assert.True(male.body2D.velocity.y > 0f);                          // the slanted hit lifts him
+        // a 20° ramp rising from the ground at x 180
+        Play(() => Scenes.Ground("Ramp", 465f, 103f, 600f, 20f).transform.rotation = Quaternion.Euler(0f, 0f, 20f));
+        Assert.True(male.body2D.velocity.y > 0f);                          // the slanted hit ahead lifts him
         Assert.Equal(0f, female.body2D.velocity.y);                        // flat ground under her: nothing
-        float y = male.transform.position.y;
-        Hold(10, KeyCode.F);
-        Assert.True(male.transform.position.y > y + 10f);                  // walking up the slope raises him
+        Hold(50, KeyCode.F);
+        Assert.True(male.transform.position.y > 80f);                      // he walks up the ramp
     }
 
     [Fact]

@@ -48,14 +48,14 @@ public class EnemyCameraEffectTests : GameTest
         return Scenes.Prefab("Bat Prefab", g =>
         {
             g.AddComponent<SpriteRenderer>();
-            g.AddComponent<Rigidbody2D>();
+            g.AddComponent<Rigidbody2D>().gravityScale = 0f;   // it flies
             Scenes.Add<CircleCollider2D>(g, c => c.radius = 30f);
             g.AddComponent<BatController>();
         });
     }
 
     [Fact]
-    public void J55_BatSpawnsHoversOverTheCharacterAndFleesACrouch()
+    public void J55_BatSpawnsComesAtTheCharacterAndFleesACrouch()
     {
         Master();
         BatSpawner sp = Lay("Bat Spawner", new Vector3(0f, 300f, 0f), g =>
@@ -68,17 +68,13 @@ public class EnemyCameraEffectTests : GameTest
         Assert.False(sp.GetComponent<BoxCollider2D>().enabled);
         EngineHost.RunSeconds(2.9f);
         Assert.Null(GameObject.Find("Bat"));
+        EngineHost.Hold(KeyCode.D);          // he crouches as it comes down at him
         EngineHost.RunSeconds(1.2f);
         GameObject bat = GameObject.Find("Bat");
         Assert.Same(sp.transform, bat.transform.parent);
         Assert.Equal(300f, bat.GetComponent<BatController>().movementSpeed);
-        Vector3 male = gc.male.transform.position;
-        Assert.Equal(male.x, bat.transform.position.x, 1);
-        Assert.Equal(male.y + 150f, bat.transform.position.y, 1);
-
-        EngineHost.Hold(KeyCode.D);
-        Frames(3);
-        Assert.False(bat.GetComponent<CircleCollider2D>().enabled);
+        Assert.False(bat.GetComponent<CircleCollider2D>().enabled);   // it flees, untouched
+        Assert.False(cCam.shake);
         Vector2 v = bat.GetComponent<Rigidbody2D>().velocity;
         Assert.InRange(v.x, 100f, 399f);
         Assert.InRange(v.y, 100f, 399f);
@@ -112,24 +108,21 @@ public class EnemyCameraEffectTests : GameTest
         Frames(2);
         Assert.False(sp.isMale);
         Assert.Same(gc.femaleDM, sp.femaleDM);
-        EngineHost.RunSeconds(1.5f);
+        EngineHost.RunSeconds(1.5f); // it comes down at her, 150 above her feet, and touches her head
         GameObject bat = GameObject.Find("Bat");
-        Assert.Equal(new Vector3(-200f, 255f, 0f), bat.transform.position);
-        Hold(10, KeyCode.O); // the female jumps into it
-        Frames(20);
         Assert.True(Camera.main.GetComponentInChildren<ParticleSystem>().isPlaying);
         Assert.True(cCam.shake);
         Assert.False(bat.GetComponent<CircleCollider2D>().enabled);
         Assert.True(bat.GetComponent<Rigidbody2D>().velocity.x >= 100f);
         BatController[] before = UnityEngine.Object.FindObjectsOfType<BatController>();
-        EngineHost.RunSeconds(1f); // 2 s after the entry the area is armed again: she is still in it
+        EngineHost.RunSeconds(1.5f); // 2 s after the entry the area is armed again: she is still in it
         Assert.Contains(UnityEngine.Object.FindObjectsOfType<BatController>(), b => !before.Contains(b));
     }
 
     // a snake on the ground facing left; its body and attack range are on Ignore Raycast, out of the ray it casts
     static SnakeController Snake(float x)
     {
-        return Lay("Snake", new Vector3(x, 100f, 0f), g =>
+        return Lay("Snake", new Vector3(x, 50f, 0f), g =>
         {
             g.layer = LayerMask.NameToLayer("Snake");
             g.AddComponent<Rigidbody2D>();
@@ -145,16 +138,19 @@ public class EnemyCameraEffectTests : GameTest
     public void J56_SnakeWarnsLungesKnocksBackAndStuns()
     {
         Master();
-        Place(gc.male, 2000f, 105f); // facing the snake, his clone predictor before him
-        Place(gc.female, 1800f, 105f);
+        Place(gc.male, 2000f, 0f); // facing the snake, his clone predictor before him
+        Place(gc.female, 1800f, 0f);
         SnakeController snake = Snake(2800f);
         Frames(2);
         Assert.Equal(SnakeController.SnakeStates.PATROL, snake.curState);
         Assert.True(snake.isOnGround);
         Assert.Equal(-200f, snake.GetComponent<Rigidbody2D>().velocity.x);
         SnakeController.SnakeStates seen = snake.curState;
-        for (int i = 0; i < 300 && !gc.maleDM.isStuned; i++) { Frames(1); if (snake.curState == SnakeController.SnakeStates.WARN) seen = snake.curState; }
-        Assert.Equal(SnakeController.SnakeStates.WARN, seen);
+        for (int i = 0; i < 300 && seen != SnakeController.SnakeStates.WARN; i++) { Frames(1); seen = snake.curState; }
+        EngineHost.Hold(KeyCode.F); // it stops to warn him; he walks on into its range, and stops as it attacks
+        for (int i = 0; i < 120 && snake.curState != SnakeController.SnakeStates.ATTACK; i++) Frames(1);
+        EngineHost.Release(KeyCode.F);
+        for (int i = 0; i < 300 && !gc.maleDM.isStuned; i++) Frames(1);
         Assert.True(gc.maleDM.isStuned);
         Assert.True(cCam.shake);
         Assert.True(gc.male.GetComponent<Rigidbody2D>().velocity.x < -500f);
@@ -165,7 +161,7 @@ public class EnemyCameraEffectTests : GameTest
         EngineHost.RunSeconds(1f);
         Assert.False(gc.maleDM.isStuned);
         Assert.Equal(SnakeController.SnakeStates.IDLE, snake.curState);
-        EngineHost.RunSeconds(1f);
+        Hold(90, KeyCode.S); // he gets out of its sight
         Assert.Equal(SnakeController.SnakeStates.PATROL, snake.curState);
     }
 
@@ -173,8 +169,8 @@ public class EnemyCameraEffectTests : GameTest
     public void J56_SnakeTurnsAtAWaypointAndIsBlindBehindAWall()
     {
         Master();
-        Place(gc.female, 2000f, 105f);
-        Place(gc.male, 1800f, 105f);
+        Place(gc.female, 2000f, 0f);
+        Place(gc.male, 1800f, 0f);
         SnakeController turning = Snake(3500f), blind = Snake(2700f);
         Lay("Snake Waypoint", new Vector3(3200f, 100f, 0f), g => { g.tag = "Snake Waypoint"; Box(g, 20f, 100f, true); });
         Lay("Wall", new Vector3(2300f, 150f, 0f), g => Box(g, 40f, 300f, false));
@@ -231,12 +227,12 @@ public class EnemyCameraEffectTests : GameTest
     public void J57_PatrollingKoalaClimbsAndTakesOnlyOneCharacter()
     {
         Master();
-        KoalaBehavior koala = Koala(-200f, 500f, 300f, true);
+        KoalaBehavior koala = Koala(-200f, 350f, 300f, true);
         SkeletonAnimation anim = koala.GetComponent<SkeletonAnimation>();
         EngineHost.RunSeconds(1f);
         Assert.Equal("Climb/Up", anim.state.GetCurrent(0).Animation.Name);
         Assert.Equal(0f, koala.body2D.gravityScale);
-        Assert.InRange(koala.transform.position.y, 545f, 555f); // 50 a second up from 500
+        Assert.InRange(koala.transform.position.y, 395f, 405f); // 50 a second up from 350
         Hold(10, KeyCode.O); // the female jumps into it
         EngineHost.RunSeconds(0.5f);
         Assert.Equal("ClingToFace", anim.state.GetCurrent(0).Animation.Name);
@@ -388,17 +384,18 @@ public class EnemyCameraEffectTests : GameTest
         Camera cam = Camera.main;
         Assert.Equal(-100f, cam.transform.position.x, 1); // between them
         Assert.Equal(650f, cam.orthographicSize, 1); // the scene's closest zoom
-        Place(gc.female, -1500f, 105f);
+        Place(gc.female, -1500f, 0f);
         Frames(1);
         Assert.Equal(-750f, cam.transform.position.x, 1);
         Assert.Equal(1500f * 0.95f * 1080f / 1920f, cam.orthographicSize, 1);
-        Place(gc.female, -100f, 105f);
-        Place(gc.male, 100f, 905f);
+        Lay("Ledge", Vector3.zero, g => Scenes.Ground("Ledge", 100f, 800f, 200f));
+        Place(gc.female, -100f, 0f);
+        Place(gc.male, 100f, 800f);          // up on the ledge
         Frames(2);
         Assert.Equal(800f, cam.orthographicSize, 1); // the height apart wins
-        Assert.InRange(cam.transform.position.y, 105f + 375f + 100f, 105f + 375f + 200f); // at most 375 (and the offset) above the lower
-        Place(gc.male, 100f, 105f);
-        Place(gc.female, -4000f, 105f);
+        Assert.InRange(cam.transform.position.y, 375f + 100f, 375f + 200f); // at most 375 (and the offset) above the lower
+        Place(gc.male, 100f, 0f);
+        Place(gc.female, -4000f, 0f);
         Frames(1);
         Assert.Equal(950f, cam.orthographicSize); // the farthest out
         Assert.Equal(cam.ScreenToWorldPoint(Vector3.zero).x + 3f, gc.female.transform.position.x, 1); // held at the edge, by half her capsule's own width
@@ -495,11 +492,10 @@ public class EnemyCameraEffectTests : GameTest
         });
         EngineHost.RunSeconds(1f);
         Assert.Same(gc.male, follow.target);
-        Assert.Equal(new Vector3(0f, 100f, -10f), follow.transform.position); // kept inside the bounds
-        Place(gc.male, 50f, 50f);
+        Assert.Equal(0f, follow.transform.position.y, 0);
+        Place(gc.male, 300f, 0f);
         EngineHost.RunSeconds(1f);
-        Assert.Equal(50f, follow.transform.position.x, 0);
-        Assert.Equal(50f, follow.transform.position.y, 0);
+        Assert.Equal(100f, follow.transform.position.x, 0); // kept inside the bounds
 
         Vector3 mid = (gc.male.transform.position + gc.female.transform.position) / 2f;
         Assert.Equal(mid.x, two.transform.position.x, 1f); // a unit aside

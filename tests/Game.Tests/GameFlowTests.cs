@@ -178,7 +178,7 @@ public class GameFlowTests : GameTest
     public void J5_ContinueLoadsTheSavedLevelCheckpointAndSkills(string level, string before)
     {
         OpenGame(level);
-        Vector3 checkPoint = new Vector3(400f, 150f, 0f);
+        Vector3 checkPoint = new Vector3(400f, 0f, 0f);
         GC.currentCheckPoint = checkPoint;
         GC.hasShrine1 = GC.hasSlam = true;
         GC.Save();
@@ -192,8 +192,8 @@ public class GameFlowTests : GameTest
         Assert.Equal(level, Active);
         Assert.Equal(before == null ? 1 : 2, SceneManager.sceneCount);
         Assert.True(before == null || Loaded(before));
-        Assert.Equal(checkPoint, GC.male.transform.position);
-        Assert.Equal(checkPoint, GC.female.transform.position);
+        Assert.Equal(0f, Vector3.Distance(checkPoint, GC.male.transform.position), 0);   // on the ground there
+        Assert.Equal(0f, Vector3.Distance(checkPoint, GC.female.transform.position), 0);
         Assert.True(GC.femaleDM.unlockedGlide && GC.maleDM.unlockedSprint && GC.maleDM.unlockedSlam);
         Assert.False(GC.femaleDM.unlockedWhisper || GC.maleDM.unlockedClone);
         Assert.False(GC.hasLoaded);

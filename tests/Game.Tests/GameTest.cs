@@ -35,6 +35,10 @@ public abstract class GameTest : IDisposable
         try { Directory.Delete(dataDir, true); } catch (IOException) { }
     }
 
+    /// <summary>The speed that resting on the ground (Unity's friction 0.4) takes from a body of gravity scale 100
+    /// in a fixed step, after its script has set it.</summary>
+    protected const float GroundFriction = 0.4f * 9.81f * 100f * 0.02f;
+
     protected static void Frames(int n) { EngineHost.Step(n); }
 
     /// <summary>Holds the keys for the given frames, then lets them go (one more frame).</summary>

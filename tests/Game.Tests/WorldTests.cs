@@ -14,7 +14,7 @@ using Object = UnityEngine.Object;
 
 public class WorldTests : GameTest
 {
-    // the male stands at x 0, the female at -200, both 105 above the ground; walking covers ~8 a frame
+    // the male stands at x 0, the female at -200, both on the ground (y 0); walking covers ~8 a frame
     const KeyCode MaleLeft = KeyCode.S, MaleRight = KeyCode.F, MaleInteract = KeyCode.A;
     const KeyCode FemaleLeft = KeyCode.J, FemaleRight = KeyCode.L, FemaleInteract = KeyCode.Semicolon;
 
@@ -48,11 +48,11 @@ public class WorldTests : GameTest
         return t;
     }
 
-    /// <summary>A 100 x 100 physics crate.</summary>
+    /// <summary>A 100 x 100 physics crate (gravity scale 100, as the game puts it back).</summary>
     static Rigidbody2D Crate(float x, float y, string tag = "Grab")
     {
         Rigidbody2D b = null;
-        Put("Crate", x, y, 100, 100, g => { g.tag = tag; b = g.AddComponent<Rigidbody2D>(); }, true);
+        Put("Crate", x, y, 100, 100, g => { g.tag = tag; b = Scenes.Add<Rigidbody2D>(g, r => r.gravityScale = 100f); }, true);
         return b;
     }
 
@@ -290,7 +290,7 @@ public class WorldTests : GameTest
         });
         p.GetComponent<BoxCollider2D>().isTrigger = false;
         Put<StopBoxHopper>(1400, 300, 50, 50, (g, s) => s.ConnectedLever = lever);
-        Rigidbody2D crate = Crate(1000, 360);
+        Rigidbody2D crate = Crate(1000, 370);   // standing on it
         Frames(2);
         Assert.Same(p.transform, crate.transform.parent);
         Hold(40, MaleRight);
@@ -338,7 +338,7 @@ public class WorldTests : GameTest
     public void J39_FanBlowsBodiesAndCharactersInItsStream()
     {
         Play();
-        Fan fan = MakeFan(0, 300, f => f.isBlowingUp = true);
+        Fan fan = MakeFan(200, 300, f => { f.isBlowingUp = true; f.fanForce = 3000; });   // strong enough to lift a crate
         Rigidbody2D crate = Crate(100, 300);
         Frames(10);
         Assert.True(crate.velocity.y > 0 && crate.velocity.x == 0);
@@ -348,7 +348,7 @@ public class WorldTests : GameTest
         crate.transform.position = new Vector3(3000, 300, 0);
         Frames(2);
         Assert.True(crate.mass == 10 && crate.drag == 0 && crate.gravityScale == 100);
-        Hold(40, MaleRight);
+        Hold(40, MaleLeft);
         Assert.False(Male.characterInFan);
     }
 
@@ -358,7 +358,7 @@ public class WorldTests : GameTest
         Play();
         LeverTriggerGen2 lever = Gen2Lever(-200);
         Fan fan = MakeFan(1000, 300, f => { f.isBlowingRight = true; f.toggleFan = true; Scenes.SetField(f, "ConnectedLever", lever.gameObject); });
-        Rigidbody2D crate = Crate(1000, 300, "Drag");
+        Rigidbody2D crate = Crate(1000, 50, "Drag");   // on the ground in its stream
         Frames(10);
         Assert.Equal(Vector2.zero, crate.velocity);
         Assert.True(crate.mass == 30 && crate.gravityScale == 100);
@@ -405,34 +405,35 @@ public class WorldTests : GameTest
     public void J40_PairPortalSendsBothCharactersOnlyTogether()
     {
         Play();
-        Portal far = MakePortal(3000, 500, 100);
-        Portal near = MakePortal(0, 105, 100, p => { p.targetPortal = far.transform; p.yAdjust = 50; });
+        Portal far = MakePortal(3000, 100, 100);
+        Portal near = MakePortal(0, 100, 100, p => { p.targetPortal = far.transform; p.yAdjust = 50; });
         far.targetPortal = near.transform;
         Frames(10);
         Assert.Equal(0f, X(Male));           // he waits for her
         Hold(20, FemaleRight);               // she joins him and goes on walking there
-        Assert.Equal(new Vector3(3000, 550, 0), Male.transform.position);
-        Assert.Equal(550f, Y(Female));
+        Assert.Equal(3000f, X(Male));
+        Assert.InRange(Y(Male), 100f, 150f); // 50 above the far portal, falling since
+        Assert.InRange(Y(Female), 100f, 150f);
         Assert.InRange(X(Female), 3000f, 3050f);
-        Assert.All(new int[10], i => { Frames(1); Assert.Equal(550f, Y(Male)); });   // the far one does not send them back
+        Assert.All(new int[60], i => { Frames(1); Assert.Equal(3000f, X(Male)); });   // the far one does not send them back
     }
 
     [Fact]
     public void J40_SinglePortalAndTeleporters()
     {
         Play();
-        Transform target = MakePortal(3000, 500, 100).transform;
-        Portal single = MakePortal(200, 105, 100, p => { p.isSingleCharacterPortal = true; p.targetPortal = target; });
+        Transform target = MakePortal(3000, 100, 100).transform;
+        Portal single = MakePortal(200, 100, 100, p => { p.isSingleCharacterPortal = true; p.targetPortal = target; });
         Transform elevator = Put("Elevator", -100, 300, 0, 0).transform;
-        Put<TeleportBackToElevator>(-500, 105, 100, 200, (g, t) => t.target = elevator);
+        Put<TeleportBackToElevator>(-500, 100, 100, 200, (g, t) => t.target = elevator);
         Transform[] spots = { Put("Spot", 4000, 100, 0, 0).transform, Put("Spot", 4200, 100, 0, 0).transform };
         Put<TeleportBox>(1000, 100, 100, 100, (g, t) => t.posToGoTo = spots);
         Frames(2);
         Hold(30, FemaleLeft);                // the elevator's edge sends her back up
-        Assert.True(Y(Female) == 300f && X(Female) > -150f);
+        Assert.True(Y(Female) > 200f && X(Female) > -150f);
         Assert.Equal(Color.magenta, single.GetComponent<SpriteRenderer>().color);
         Hold(25, MaleRight);                 // the single portal takes him alone
-        Assert.True(Y(Male) == 500f && X(Male) >= 3000f && Y(Female) == 300f);
+        Assert.True(X(Male) >= 3000f && X(Female) < 0f);
 
         Rigidbody2D a = Crate(1000, 100), b = Crate(700, 100);
         Frames(2);
@@ -449,7 +450,7 @@ public class WorldTests : GameTest
 
     static ElevatorGun Gun(string name, float x)
     {
-        GameObject shot = Scenes.Prefab("Shot", g => g.AddComponent<Rigidbody2D>());
+        GameObject shot = Scenes.Prefab("Shot", g => g.AddComponent<Rigidbody2D>().gravityScale = 0f);   // flies straight
         ElevatorGun gun = null;
         Put(name, x, 105, 200, 1000, g =>
         {
@@ -509,20 +510,28 @@ public class WorldTests : GameTest
     public void J42_CrusherDropsRestsRetractsAndKills()
     {
         Play();
-        Rigidbody2D crusher = Put<Rigidbody2D>(1000, 600, 200, 100, (g, b) => { g.AddComponent<Crusher>(); g.AddComponent<CrusherStateMachine>(); });
+        // a solid block that hangs (gravity scale 0) with its killing trigger
+        Rigidbody2D crusher = Put<Rigidbody2D>(1000, 600, 200, 100, (g, b) =>
+        {
+            b.gravityScale = 0f;
+            Scenes.Add<BoxCollider2D>(g, c => c.size = new Vector2(200, 100));
+            g.AddComponent<Crusher>();
+            g.AddComponent<CrusherStateMachine>();
+        });
         EngineHost.RunSeconds(4.9f);
-        Assert.Equal(1f, crusher.gravityScale);
+        Assert.True(crusher.gravityScale == 0f && Y(crusher) == 600f);
         EngineHost.RunSeconds(0.2f);
         Assert.Equal(1500f, crusher.gravityScale);   // it drops
-        crusher.transform.position = new Vector3(1000, 200, 0);
-        EngineHost.RunSeconds(3f);
+        EngineHost.RunSeconds(0.5f);
+        Assert.Equal(50f, Y(crusher), 0);            // onto the floor
+        EngineHost.RunSeconds(2.5f);
         Assert.Equal(0f, crusher.gravityScale);      // after its rest it lifts back
-        Assert.InRange(Y(crusher), 201f, 599f);
+        Assert.InRange(Y(crusher), 51f, 599f);
         EngineHost.RunSeconds(2f);
         Assert.InRange(Y(crusher), 590f, 600f);
 
-        crusher.transform.position = new Vector3(0, 150, 0);      // down on him
-        Frames(2);
+        Hold(120, MaleRight);                        // under it
+        for (int i = 0; i < 300 && !Dead; i++) Frames(1);
         Assert.True(Dead && Time.timeScale == 0.5f && MasterAudio.FiredCustomEvents.Contains("Death"));
     }
 
@@ -607,9 +616,8 @@ public class WorldTests : GameTest
     {
         Play();
         Put<ObjectDestroyer>(300, 105, 100, 200);
-        Rigidbody2D crate = Crate(300, 400);
-        crate.velocity = new Vector2(0, -500);
-        Frames(20);
+        Rigidbody2D crate = Crate(300, 400);       // falls into it
+        Frames(40);
         Assert.True(crate == null && !Dead);
         Hold(40, MaleRight);
         Assert.True(Dead && Male.isStuned && Time.timeScale == 0.5f);
@@ -625,6 +633,7 @@ public class WorldTests : GameTest
         Rigidbody2D branch = Put<Rigidbody2D>(-200, 400, 0, 0, (g, b) =>
         {
             b.isKinematic = true;
+            b.gravityScale = 100;
             GameObject kill = Scenes.Obj("Kill", Vector3.zero, g.transform);
             Scenes.Add<BoxCollider2D>(kill, c => { c.isTrigger = true; c.size = new Vector2(100, 100); });
             kill.AddComponent<BranchKill>();
@@ -636,11 +645,9 @@ public class WorldTests : GameTest
         EngineHost.RunSeconds(0.4f);
         Assert.False(Dead);
         Assert.True(crate != null);
-        branch.isKinematic = false;
         branch.transform.position = new Vector3(-200, 400, 0);
-        Frames(2);
-        branch.transform.position = new Vector3(-200, 105, 0);  // falling now
-        Frames(2);
+        branch.isKinematic = false;                             // it breaks off and falls on her
+        EngineHost.RunSeconds(0.7f);
         Assert.True(Dead);
     }
 
@@ -724,14 +731,15 @@ public class WorldTests : GameTest
         Assert.Equal(new[] { 1150f, 1250f, 1350f }, rows.Select(X).OrderBy(x => x));
         Assert.All(rows, r => Assert.True(r.gravityScale == 100 && r.transform.childCount == 2));
 
-        Rigidbody2D drag = Put<Rigidbody2D>(2000, 400, 0, 0, (g, b) =>
+        Rigidbody2D drag = Put<Rigidbody2D>(2000, 400, 100, 200, (g, b) =>
         {
+            b.gravityScale = 100;
+            g.GetComponent<BoxCollider2D>().isTrigger = false;
             Scenes.Obj("Killer", Vector3.zero, g.transform, false).AddComponent<ObjectDestroyer>();
             Scenes.Add<DragBlock>(g, d => d.collisionGroundLayers = LayerMask.GetMask("Ground"));
         });
         GameObject killer = drag.transform.GetChild(0).gameObject;
-        drag.velocity = new Vector2(0, -300);
-        Frames(5);
+        Frames(5);                            // falling
         Assert.True(killer.activeSelf);
         EngineHost.RunSeconds(1f);            // down on the ground
         Assert.False(killer.activeSelf);
@@ -822,7 +830,6 @@ public class WorldTests : GameTest
         Put<MossBehavior>(-800, 105, 800, 200);
         Hold(40, FemaleLeft);
         Assert.True(Female.isOnMoss);
-        Female.body2D.velocity = Vector2.zero;    // as the ground's friction would
         x = X(Female);
         Frames(30);                          // no key held: the moss keeps her at her entry speed
         Assert.InRange(X(Female) - x, -260f, -240f);
@@ -838,9 +845,7 @@ public class WorldTests : GameTest
         Assert.True(sounds.isStone && !sounds.isWood);
         Hold(1, KeyCode.W);
         Assert.Contains(MasterAudio.Playing, p => p.SoundGroup == "Jump Sounds" && p.Variation == "SFX_Jump_Stone_01");
-        Frames(10);
-        Male.body2D.velocity = new Vector2(0, -500);    // gravity brings him back down
-        EngineHost.RunSeconds(0.5f);
+        EngineHost.RunSeconds(1.5f);         // gravity brings him back down
         Assert.Contains(MasterAudio.Playing, p => p.SoundGroup == "Landing Sounds" && p.Variation == "SFX_Land_Stone_01");
     }
 
@@ -1039,7 +1044,7 @@ public class WorldTests : GameTest
         TextMeshProUGUI text = box.GetComponentInChildren<TextMeshProUGUI>();
         Frames(2);
         Assert.True(solo.activeSelf && !coop.activeSelf);
-        Hold(40, MaleRight);
+        Hold(44, MaleRight);
         Assert.InRange(icon.color.a, 0.05f, 0.95f);
         EngineHost.RunSeconds(0.5f);
         Assert.True(box.didEnter);

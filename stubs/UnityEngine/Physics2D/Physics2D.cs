@@ -1,7 +1,11 @@
-// Stand-in for Unity's 2D physics: Physics2D (contacts, IgnoreCollision, OverlapBox, OverlapCircle, Raycast),
-// Collision2D and RaycastHit2D. No solver: each fixed step moves bodies by velocity, then finds overlapping
-// collider boxes and sends trigger / collision Enter, Stay and Exit messages. Raycast alone takes a box's turn
-// about z into account, so a slope gives a slanted normal.
+// Stand-in for Unity's 2D physics: Physics2D (gravity, contacts, IgnoreCollision, OverlapBox, OverlapCircle,
+// Raycast), Collision2D and RaycastHit2D. No full solver: each fixed step moves bodies by velocity under gravity;
+// a body that falls onto the top of a solid (non-trigger) collider not its own (or, under negative gravity, rises
+// into its underside) stops there, and a resting body follows the surface under it (a box turned about z is a
+// ramp; a neighbour within a small step) or falls when nothing is under it. Sideways nothing stops a body: the
+// game's doors and walls open by animations that this stand-in does not play. Then overlapping collider boxes
+// get trigger / collision Enter, Stay and Exit messages. Raycast takes a box's turn about z into account, so a
+// slope gives a slanted normal.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -9,6 +13,10 @@ namespace UnityEngine
     public class Physics2D
     {
         const int DefaultRaycastLayers = ~4; // Unity's default: every layer but Ignore Raycast
+        const float StepHeight = 20f;        // how far a resting body follows the surface up or down in a step
+        const float Slop = 0.01f;            // a resting body sinks this far into its surface, as in Box2D
+
+        public static Vector2 gravity = new Vector2(0f, -9.81f);
 
         class Contact { public Collider2D a, b; public Rigidbody2D ra, rb; public bool trigger; }
         static List<Contact> contacts = new List<Contact>();
@@ -39,15 +47,25 @@ namespace UnityEngine
 
         internal static void Simulate(float dt)
         {
-            foreach (Rigidbody2D body in Object.FindObjectsOfType<Rigidbody2D>()) body.Step(dt);
-
             List<Collider2D> all = Colliders(-1);
+            List<Rigidbody2D> bodies = all.ConvertAll(c => c.attachedRigidbody);
+            foreach (Rigidbody2D body in Object.FindObjectsOfType<Rigidbody2D>())
+            {
+                List<Collider2D> own = new List<Collider2D>();
+                for (int i = 0; i < all.Count; i++) if (!all[i].isTrigger && ReferenceEquals(bodies[i], body)) own.Add(all[i]);
+                float up = -System.Math.Sign(gravity.y * body.gravityScale);   // away from where it falls
+                float feet = Feet(own, up, out _, out _);
+                body.Step(dt);
+                if (own.Count == 0 || !body.simulated || body.isKinematic || up == 0f || up * body.velocity.y > 0f) body.ground = null;
+                else Land(body, own, all, bodies, up, feet);
+            }
+
             List<Contact> now = new List<Contact>();
             for (int i = 0; i < all.Count; i++)
                 for (int j = i + 1; j < all.Count; j++)
                 {
                     Collider2D a = all[i], b = all[j];
-                    Rigidbody2D ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+                    Rigidbody2D ra = bodies[i], rb = bodies[j];
                     bool trigger = a.isTrigger || b.isTrigger;
                     // like Unity: a pair needs a body (not the same one); a collision needs a non-kinematic body
                     if (ra == rb || ignored.Exists(p => Same(p[0], p[1], a, b))) continue;
@@ -62,6 +80,47 @@ namespace UnityEngine
             contacts = now;
             foreach (Contact c in now) Send(c, before.Exists(p => Matches(p, c)) ? "Stay" : "Enter");
             foreach (Contact c in before) if (!now.Exists(p => Matches(p, c))) Send(c, "Exit");
+        }
+
+        // the lowest point of the body's solid colliders along up, and their span in x (it rests on its middle)
+        static float Feet(List<Collider2D> own, float up, out float x0, out float x1)
+        {
+            float feet = x0 = float.PositiveInfinity;
+            x1 = float.NegativeInfinity;
+            foreach (Collider2D c in own)
+            {
+                c.GetBox(out Vector2 min, out Vector2 max);
+                feet = Mathf.Min(feet, Mathf.Min(up * min.y, up * max.y));
+                x0 = Mathf.Min(x0, min.x);
+                x1 = Mathf.Max(x1, max.x);
+            }
+            return feet;
+        }
+
+        // holds the body on the highest solid surface it fell onto this step, or, resting, on one within a step of
+        // its feet or on its own surface while that is within its height (a collider grown downward stands on it)
+        static void Land(Rigidbody2D body, List<Collider2D> own, List<Collider2D> all, List<Rigidbody2D> bodies, float up, float before)
+        {
+            float after = Feet(own, up, out float x0, out float x1), head = -Feet(own, -up, out _, out _), top = float.NegativeInfinity;
+            bool resting = body.ground != null;
+            Collider2D best = null;
+            for (int i = 0; i < all.Count; i++)
+            {
+                Collider2D c = all[i];
+                if (c.isTrigger || ReferenceEquals(bodies[i], body) || own.Exists(o => ignored.Exists(p => Same(p[0], p[1], o, c)))) continue;
+                float? h = c.Top((x0 + x1) / 2f, up);
+                if (h == null || h.Value < after - (resting ? StepHeight : 0f) || h.Value <= top) continue;
+                if (h.Value > before + (resting ? StepHeight : 1e-3f) && !(resting && ReferenceEquals(c, body.ground) && h.Value <= head)) continue;
+                top = h.Value;
+                best = c;
+            }
+            body.ground = best;
+            if (best == null) return;
+            Vector3 p = body.transform.position;
+            body.transform.position = new Vector3(p.x, p.y + (top - Slop - after) * up, p.z);
+            // as in Unity, whose solver has the contact from the step after the landing one: the landing frame
+            // still shows the speed it fell at
+            if (resting) body.velocity = new Vector2(body.velocity.x, 0f);
         }
 
         static bool Matches(Contact p, Contact c)
@@ -87,10 +146,7 @@ namespace UnityEngine
         public static Collider2D OverlapBox(Vector2 point, Vector2 size, float angle, int layerMask = DefaultRaycastLayers)
         {
             foreach (Collider2D c in Colliders(layerMask))
-            {
-                c.GetBox(out Vector2 min, out Vector2 max);
-                if (min.x <= point.x + size.x / 2 && point.x - size.x / 2 <= max.x && min.y <= point.y + size.y / 2 && point.y - size.y / 2 <= max.y) return c;
-            }
+                if (c.Overlaps(point - size / 2f, point + size / 2f)) return c;
             return null;
         }
 

@@ -1,5 +1,6 @@
-// Stand-in for Unity's Rigidbody2D, ForceMode2D and RigidbodyConstraints2D: no gravity, no collision response;
-// each fixed step the body moves its object by velocity (forces and impulses change velocity over mass).
+// Stand-in for Unity's Rigidbody2D, ForceMode2D and RigidbodyConstraints2D: each fixed step a non-kinematic body
+// gains gravity x gravityScale and its forces over mass, loses speed to linear drag and, resting on a solid, to its
+// friction; then it moves its object by velocity. Physics2D holds it up on solid tops.
 namespace UnityEngine
 {
     public enum ForceMode2D { Force = 0, Impulse = 1 }
@@ -18,6 +19,7 @@ namespace UnityEngine
         public RigidbodyConstraints2D constraints;
         Vector2 force;
         Vector2? moveTo;
+        [System.NonSerialized] internal Collider2D ground;   // the solid it rests on
 
         public bool freezeRotation
         {
@@ -37,7 +39,15 @@ namespace UnityEngine
         internal void Step(float dt)
         {
             if (!simulated) return;
-            velocity += force / mass * dt;
+            if (!isKinematic)
+            {
+                float g = Physics2D.gravity.y * gravityScale;
+                velocity += (Physics2D.gravity * gravityScale + force / mass) * dt;
+                velocity *= 1f / (1f + dt * drag);
+                // Unity's default friction is 0.4
+                if (ground != null)
+                    velocity.x = Mathf.MoveTowards(velocity.x, 0f, (ground.sharedMaterial != null ? ground.sharedMaterial.friction : 0.4f) * Mathf.Abs(g) * dt);
+            }
             force = new Vector2(0f, 0f);
             Vector3 p = transform.position;
             if (moveTo.HasValue) transform.position = new Vector3(moveTo.Value.x, moveTo.Value.y, p.z);
