@@ -1,6 +1,6 @@
 /*
  * Brings both characters back after CharacterDeath.CharacterDied: after a short pause the screen
- * dims, both characters are put at the current checkpoint while charactersAreMoving is up for one
+ * dims, both characters are put at the current checkpoint (at rest) while charactersAreMoving is up for one
  * frame so the puzzles reset, the screen brightens, and time, camera, GUI and movement come back.
  */
 using System.Collections;
@@ -37,9 +37,11 @@ public static class RespawnCoroutine
         screen.intensity = 1;
         CharacterDeath.screenIsDimming = false;
 
-        //move both characters to the checkpoint and let the puzzles reset for a frame
+        //move both characters to the checkpoint, stopped there, and let the puzzles reset for a frame
         GameController.gController.male.transform.position = GameController.gController.currentCheckPoint;
         GameController.gController.female.transform.position = GameController.gController.currentCheckPoint;
+        GameController.gController.maleDM.body2D.velocity = Vector2.zero;
+        GameController.gController.femaleDM.body2D.velocity = Vector2.zero;
         CharacterDeath.charactersAreMoving = true;
         yield return null;
         CharacterDeath.charactersAreMoving = false;

@@ -574,6 +574,29 @@ public class CharacterTests : GameTest
     }
 
     [Fact]
+    public void J32_BothWalkDownARampAndOnOntoTheGround()
+    {
+        // his ramp rises from x 180 to the right, hers from x -600 to the left
+        Play(() =>
+        {
+            Scenes.Ground("Ramp", 465f, 103f, 600f, 20f).transform.rotation = Quaternion.Euler(0f, 0f, 20f);
+            Scenes.Ground("Ramp", -885f, 103f, 600f, 20f).transform.rotation = Quaternion.Euler(0f, 0f, -20f);
+        });
+        Hold(50, KeyCode.F);
+        Hold(90, KeyCode.J);
+        Assert.True(male.transform.position.y > 80f && female.transform.position.y > 80f);
+        Hold(90, KeyCode.S);
+        Hold(60, KeyCode.L);
+        Frames(30);
+        Assert.True(male.transform.position.x < -310f && female.transform.position.x > -560f);   // clear of the slope rays
+        foreach (Characters c in new Characters[] { male, female })
+        {
+            Assert.Equal(0f, c.transform.position.y, 1);
+            Assert.True(c.isOnGround);
+        }
+    }
+
+    [Fact]
     public void J33_Checkpoints()
     {
         Play();
@@ -637,6 +660,10 @@ public class CharacterTests : GameTest
         Assert.True(CharacterDeath.GUICanvas.activeSelf);
         Assert.False(male.isStuned || female.isStuned);
         Assert.Equal(50f, male.Energy, 0);
+        Frames(60);                                       // he died running: he lands at the checkpoint
+        Assert.Equal(800f, male.transform.position.x, 0);
+        Assert.Equal(0f, male.transform.position.y, 0);
+        Assert.True(male.isOnGround);
     }
 
     [Fact]

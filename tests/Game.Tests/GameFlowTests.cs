@@ -51,6 +51,9 @@ public class GameFlowTests : GameTest
         Frames(2);
         Assert.False(Loaded("MasterScene"));
         Assert.True(male && female);
+        EngineHost.RunSeconds(1f);          // the kept characters stand on the new level's ground
+        Assert.Equal(0f, male.transform.position.y, 1);
+        Assert.True(GC.maleDM.isOnGround && GC.femaleDM.isOnGround);
         SceneManager.LoadScene("MasterScene", LoadSceneMode.Additive);   // a copy of every must-have
         Frames(2);
         Assert.Equal("Level1", Active);
@@ -495,5 +498,8 @@ public class GameFlowTests : GameTest
         Assert.Equal("Level1", Active);
         Assert.NotEqual(level, SceneManager.GetActiveScene());
         Assert.False(manager);
+        EngineHost.RunSeconds(1f);          // the kept characters stand on the reloaded ground
+        Assert.Equal(0f, GC.male.transform.position.y, 1);
+        Assert.True(GC.maleDM.isOnGround && GC.femaleDM.isOnGround);
     }
 }

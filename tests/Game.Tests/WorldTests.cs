@@ -353,6 +353,20 @@ public class WorldTests : GameTest
     }
 
     [Fact]
+    public void J39_CharacterWalkingOutOfASideFanStaysOnTheGround()
+    {
+        Play();
+        MakeFan(-300, 300, f => f.isBlowingRight = true);   // round the female: no gravity in it
+        Frames(10);
+        Assert.True(Female.characterInFan && Female.body2D.gravityScale == 0);
+        Hold(60, FemaleLeft);
+        Frames(30);
+        Assert.True(!Female.characterInFan && Female.body2D.gravityScale == 100);
+        Assert.Equal(0f, Y(Female), 1);
+        Assert.True(Female.isOnGround);
+    }
+
+    [Fact]
     public void J39_SwitchedFanBlowsOnlyWhileItsLeverIsDown()
     {
         Play();
@@ -367,6 +381,10 @@ public class WorldTests : GameTest
         Frames(5);
         Assert.True(crate.velocity.x > 0 && crate.gravityScale == 0);
         Assert.Equal(Color.green, fan.spriteRend.color);
+        Hold(1, FemaleInteract);             // off again: its gravity back, the crate stays on the ground
+        Frames(40);
+        Assert.Equal(100f, crate.gravityScale);
+        Assert.Equal(50f, Y(crate), 1);
     }
 
     [Fact]
@@ -874,6 +892,38 @@ public class WorldTests : GameTest
         Assert.False(Male.GetComponent<MaleStateMachine>().isOnAntiGrav);
         Hold(50, FemaleLeft);                // leaving the range reverts her
         Assert.True(Female.body2D.gravityScale == 100 && !zone.femalePressed && !zone.isOnAntiGravity);
+    }
+
+    [Fact]
+    public void J47_FlippedCharacterStandsUnderTheCeilingAndJumpsDownFromIt()
+    {
+        Play();
+        EngineHost.Build(() => Scenes.Ground("Ceiling", -100, 600, 1000));   // its underside at y 400
+        Put<GravityBehavior>(-100, 105, 400, 200);
+        Put("Range", -100, 105, 600, 300, g => g.AddComponent<GravityDetectionRange>()).transform.SetParent(Object.FindObjectOfType<GravityBehavior>().transform);
+        Frames(2);
+        Hold(2, MaleInteract);
+        EngineHost.RunSeconds(1.5f);
+        Assert.Equal(400f, Y(Male), 1);      // turned over, his feet against the underside
+        Assert.True(Male.isOnGround);
+        Hold(1, KeyCode.W);
+        Frames(10);
+        Assert.True(Y(Male) < 350f && Male.body2D.velocity.y < 0f);   // his jump takes him down
+        EngineHost.RunSeconds(1.5f);
+        Hold(2, FemaleInteract);             // she takes it over: he falls back, she goes up
+        EngineHost.RunSeconds(1.5f);
+        Assert.Equal(0f, Y(Male), 1);
+        Assert.Equal(400f, Y(Female), 1);
+        Assert.True(Male.isOnGround && Female.isOnGround);
+        Hold(2, MaleInteract);               // and back to him; then she walks in right under him and takes it
+        EngineHost.RunSeconds(1.5f);
+        Assert.True(Y(Male) > 399f && Y(Female) < 1f);
+        Hold(24, FemaleRight);
+        Assert.InRange(X(Female), -30f, 30f);
+        Hold(2, FemaleInteract);
+        EngineHost.RunSeconds(1.5f);
+        Assert.True(Female.body2D.gravityScale == -100 && Male.body2D.gravityScale == 100);
+        Assert.True(Y(Male) > -1f && Y(Female) > -1f);  // neither goes through the floor
     }
 
     #endregion

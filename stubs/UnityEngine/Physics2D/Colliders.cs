@@ -1,7 +1,7 @@
 // Stand-in for Unity's colliders (Collider2D, BoxCollider2D, CircleCollider2D, CapsuleCollider2D, PolygonCollider2D,
 // EdgeCollider2D, the 3D BoxCollider) and physics materials. Every 2D collider is an axis-aligned box from its
-// offset and size (or radius) and its transform's position and lossy scale; its turn about z counts for raycasts,
-// OverlapBox and the surface a body rests on (a turned box is a ramp).
+// offset (turned with its transform about z) and size (or radius) and its transform's position and lossy scale; the
+// box's own turn about z counts for raycasts, OverlapBox and the surface a body rests on (a turned box is a ramp).
 namespace UnityEngine
 {
     public class Collider2D : Behaviour
@@ -18,8 +18,9 @@ namespace UnityEngine
         internal void GetBox(out Vector2 min, out Vector2 max)
         {
             Vector3 p = transform.position, s = transform.lossyScale;
-            Vector2 e = Extent;
-            float cx = p.x + offset.x * s.x, cy = p.y + offset.y * s.y;
+            Vector2 e = Extent, o = new Vector2(offset.x * s.x, offset.y * s.y);
+            // the offset is local: it turns with the transform about z
+            float a = transform.eulerAngles.z * Mathf.Deg2Rad, cx = p.x + o.x * Mathf.Cos(a) - o.y * Mathf.Sin(a), cy = p.y + o.x * Mathf.Sin(a) + o.y * Mathf.Cos(a);
             float hx = Mathf.Abs(e.x * s.x) / 2, hy = Mathf.Abs(e.y * s.y) / 2;
             min = new Vector2(cx - hx, cy - hy);
             max = new Vector2(cx + hx, cy + hy);

@@ -2,7 +2,8 @@
 // Raycast), Collision2D and RaycastHit2D. No full solver: each fixed step moves bodies by velocity under gravity;
 // a body that falls onto the top of a solid (non-trigger) collider not its own (or, under negative gravity, rises
 // into its underside) stops there, and a resting body follows the surface under it (a box turned about z is a
-// ramp; a neighbour within a small step) or falls when nothing is under it. Sideways nothing stops a body: the
+// ramp; a neighbour within a small step) or falls when nothing is under it; a body whose feet are sunk a little
+// into a solid's top, and were not below its underside, is pushed out onto it. Sideways nothing stops a body: the
 // game's doors and walls open by animations that this stand-in does not play. Then overlapping collider boxes
 // get trigger / collision Enter, Stay and Exit messages. Raycast takes a box's turn about z into account, so a
 // slope gives a slanted normal.
@@ -56,7 +57,7 @@ namespace UnityEngine
                 float up = -System.Math.Sign(gravity.y * body.gravityScale);   // away from where it falls
                 float feet = Feet(own, up, out _, out _);
                 body.Step(dt);
-                if (own.Count == 0 || !body.simulated || body.isKinematic || up == 0f || up * body.velocity.y > 0f) body.ground = null;
+                if (own.Count == 0 || !body.simulated || body.isKinematic || up == 0f) body.ground = null;
                 else Land(body, own, all, bodies, up, feet);
             }
 
@@ -102,7 +103,7 @@ namespace UnityEngine
         static void Land(Rigidbody2D body, List<Collider2D> own, List<Collider2D> all, List<Rigidbody2D> bodies, float up, float before)
         {
             float after = Feet(own, up, out float x0, out float x1), head = -Feet(own, -up, out _, out _), top = float.NegativeInfinity;
-            bool resting = body.ground != null;
+            bool rising = up * body.velocity.y > 0f, resting = body.ground != null && !rising;
             Collider2D best = null;
             for (int i = 0; i < all.Count; i++)
             {
@@ -110,12 +111,15 @@ namespace UnityEngine
                 if (c.isTrigger || ReferenceEquals(bodies[i], body) || own.Exists(o => ignored.Exists(p => Same(p[0], p[1], o, c)))) continue;
                 float? h = c.Top((x0 + x1) / 2f, up);
                 if (h == null || h.Value < after - (resting ? StepHeight : 0f) || h.Value <= top) continue;
-                if (h.Value > before + (resting ? StepHeight : 1e-3f) && !(resting && ReferenceEquals(c, body.ground) && h.Value <= head)) continue;
+                // feet sunk a little into its top (not below its underside) are pushed out, as Unity's solver does
+                bool sunk = resting || -c.Top((x0 + x1) / 2f, -up).Value <= before;
+                if (h.Value > before + (sunk ? StepHeight : 1e-3f) && !(resting && ReferenceEquals(c, body.ground) && h.Value <= head)) continue;
                 top = h.Value;
                 best = c;
             }
-            body.ground = best;
-            if (best == null) return;
+            // a rising body leaves its ground, but is still pushed out of one it is sunk in
+            body.ground = rising ? null : best;
+            if (best == null || (rising && top - Slop <= after)) return;
             Vector3 p = body.transform.position;
             body.transform.position = new Vector3(p.x, p.y + (top - Slop - after) * up, p.z);
             // as in Unity, whose solver has the contact from the step after the landing one: the landing frame
