@@ -18,9 +18,10 @@ namespace UnityEngine
         internal void GetBox(out Vector2 min, out Vector2 max)
         {
             Vector3 p = transform.position, s = transform.lossyScale;
-            Vector2 e = Extent, o = new Vector2(offset.x * s.x, offset.y * s.y);
+            Vector2 e = Extent;
             // the offset is local: it turns with the transform about z
-            float a = transform.eulerAngles.z * Mathf.Deg2Rad, cx = p.x + o.x * Mathf.Cos(a) - o.y * Mathf.Sin(a), cy = p.y + o.x * Mathf.Sin(a) + o.y * Mathf.Cos(a);
+            Vector2 o = Physics2D.Turn(new Vector2(offset.x * s.x, offset.y * s.y), transform.eulerAngles.z * Mathf.Deg2Rad);
+            float cx = p.x + o.x, cy = p.y + o.y;
             float hx = Mathf.Abs(e.x * s.x) / 2, hy = Mathf.Abs(e.y * s.y) / 2;
             min = new Vector2(cx - hx, cy - hy);
             max = new Vector2(cx + hx, cy + hy);
@@ -31,13 +32,10 @@ namespace UnityEngine
         {
             GetBox(out Vector2 min, out Vector2 max);
             Vector2 c = (min + max) / 2f;
-            float a = transform.eulerAngles.z * Mathf.Deg2Rad, cos = Mathf.Cos(a), sin = Mathf.Sin(a);
+            float a = transform.eulerAngles.z * Mathf.Deg2Rad;
             Vector2[] p = new Vector2[4];
             for (int i = 0; i < 4; i++)
-            {
-                float dx = (i == 1 || i == 2 ? max.x : min.x) - c.x, dy = (i >= 2 ? max.y : min.y) - c.y;
-                p[i] = new Vector2(c.x + dx * cos - dy * sin, c.y + dx * sin + dy * cos);
-            }
+                p[i] = c + Physics2D.Turn(new Vector2(i == 1 || i == 2 ? max.x : min.x, i >= 2 ? max.y : min.y) - c, a);
             return p;
         }
 

@@ -103,16 +103,17 @@ namespace UnityEngine
         static void Land(Rigidbody2D body, List<Collider2D> own, List<Collider2D> all, List<Rigidbody2D> bodies, float up, float before)
         {
             float after = Feet(own, up, out float x0, out float x1), head = -Feet(own, -up, out _, out _), top = float.NegativeInfinity;
+            float x = (x0 + x1) / 2f;   // it rests on its middle
             bool rising = up * body.velocity.y > 0f, resting = body.ground != null && !rising;
             Collider2D best = null;
             for (int i = 0; i < all.Count; i++)
             {
                 Collider2D c = all[i];
                 if (c.isTrigger || ReferenceEquals(bodies[i], body) || own.Exists(o => ignored.Exists(p => Same(p[0], p[1], o, c)))) continue;
-                float? h = c.Top((x0 + x1) / 2f, up);
+                float? h = c.Top(x, up);
                 if (h == null || h.Value < after - (resting ? StepHeight : 0f) || h.Value <= top) continue;
                 // feet sunk a little into its top (not below its underside) are pushed out, as Unity's solver does
-                bool sunk = resting || -c.Top((x0 + x1) / 2f, -up).Value <= before;
+                bool sunk = resting || -c.Top(x, -up).Value <= before;
                 if (h.Value > before + (sunk ? StepHeight : 1e-3f) && !(resting && ReferenceEquals(c, body.ground) && h.Value <= head)) continue;
                 top = h.Value;
                 best = c;
@@ -189,7 +190,7 @@ namespace UnityEngine
             return best;
         }
 
-        static Vector2 Turn(Vector2 v, float a)
+        internal static Vector2 Turn(Vector2 v, float a)
         {
             float c = Mathf.Cos(a), s = Mathf.Sin(a);
             return new Vector2(v.x * c - v.y * s, v.x * s + v.y * c);
