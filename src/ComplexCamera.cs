@@ -30,6 +30,7 @@ public class ComplexCamera : MonoBehaviour
     Vector3 midPoint;
     bool froze;
     float midPointY;
+    float velZ;
 
     float originalShakeDuration;
 
@@ -178,8 +179,6 @@ public class ComplexCamera : MonoBehaviour
 
         midPointY = minY + Mathf.Min(maxHeight, (maxY - minY) * 0.5f) + cameraOffsetY;
 
-        float velZ = 0;
-        
         if (maleCharacter.transform.position.y >= heightMult1 || femaleCharacter.transform.position.y >= heightMult1)
         {            
             cameraOffsetY = Mathf.SmoothDamp(cameraOffsetY, 100, ref velZ, 5 * Time.deltaTime);

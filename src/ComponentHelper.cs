@@ -23,6 +23,12 @@ public class ComponentHelper
 	     {
 		     field.SetValue(copy, field.GetValue(original));
 	     }
+	     // Engine components such as AudioSource keep their settings in properties
+	     foreach (System.Reflection.PropertyInfo property in type.GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+	     {
+		     if (property.CanRead && property.CanWrite && !property.IsDefined(typeof(System.ObsoleteAttribute), true))
+			     property.SetValue(copy, property.GetValue(original, null), null);
+	     }
 	     return copy;
     }
     
@@ -32,6 +38,7 @@ public class ComponentHelper
         
         CopyComponent(parent.gameObject.GetComponent<AudioManager>(), sourceInScene);
         CopyComponent(parent.gameObject.GetComponent<AudioSource>(), sourceInScene);
+        sourceInScene.GetComponent<AudioSource>().volume = volume;
         
         sourceInScene.transform.DetachChildren();
         sourceInScene.GetComponent<AudioManager>().PlayAudioPitchChange(audioID);

@@ -47,6 +47,7 @@ public class CreditsFadeIn : MonoBehaviour
         //if a key is pressed, briefly show the skip button
         if(Input.anyKeyDown)
         {
+            StopAllCoroutines();
             StartCoroutine(ShowButton());
         }
         

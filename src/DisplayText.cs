@@ -117,7 +117,7 @@ public class DisplayText : MonoBehaviour {
 			if(cInput.GetAxis("MaleInteract") != 0 || cInput.GetAxis("FemaleInteract") != 0) {
 
 				// Either player's interact axis counts, but both players must be inside.
-				if(maleIn == true && femaleIn == true) {
+				if(maleIn == true && femaleIn == true && !didFade) {
 					didEnter = true;
 					if(!this.isActiveAndEnabled) {
 						this.enabled = true;

@@ -123,7 +123,8 @@ public class LevelLoader : MonoBehaviour {
 
         if (!screenIsDim)
         {
-            audioSource.Play();
+            if (!audioSource.isPlaying)
+                audioSource.Play();
 
             vignetteChrome.enabled = true;
 
@@ -174,14 +175,14 @@ public class LevelLoader : MonoBehaviour {
 
 				AsyncOperation async = SceneManager.LoadSceneAsync(levelToLoad, LoadSceneMode.Additive);
 
-        //Start brightening
-        startBrighten = true;
-
         // Wait until the asynchronous scene fully loads
         while (!async.isDone)
         {
             yield return null;
         }
+
+        //Start brightening
+        startBrighten = true;
 
         //When done loading stop all coroutines
         StopAllCoroutines();

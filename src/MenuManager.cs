@@ -188,12 +188,12 @@ public class MenuManager : MonoBehaviour
     {
         GameController.gController.Load();
         GameController.gController.hasLoaded = true;
-        SceneManager.LoadSceneAsync(GameController.gController.currentLevel);
+        AsyncOperation load = SceneManager.LoadSceneAsync(GameController.gController.currentLevel);
         if (GameController.gController.currentLevel >= 4)
         {
             SceneManager.LoadSceneAsync(GameController.gController.currentLevel - 1, LoadSceneMode.Additive);
         }
-        SceneManager.SetActiveScene(SceneManager.GetSceneByBuildIndex(GameController.gController.currentLevel));
+        load.completed += done => SceneManager.SetActiveScene(SceneManager.GetSceneByBuildIndex(GameController.gController.currentLevel));
     }
 
     public void QuitGame()
@@ -269,6 +269,7 @@ public class MenuManager : MonoBehaviour
     {
         audioPanel.SetActive(false);
         optionsPanel.SetActive(true);
+        menuIndex = 1;
     }
 
 
@@ -298,6 +299,7 @@ public class MenuManager : MonoBehaviour
     {
         displayPanel.SetActive(false);
         optionsPanel.SetActive(true);
+        menuIndex = 1;
     }
 
     public void SwapToWindowed()
@@ -335,5 +337,6 @@ public class MenuManager : MonoBehaviour
     {
         controlsPanel.SetActive(false);
         optionsPanel.SetActive(true);
+        menuIndex = 1;
     }
 }

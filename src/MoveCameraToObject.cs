@@ -2,8 +2,8 @@
  * Pans the main camera to this object when a linked plate is held or a linked lever is pulled, and
  * freezes both players meanwhile. Update turns plate or lever state into isTurnedOn and latches
  * moveCam. It then eases the camera with ComplexCamera disabled until timer reaches waitTime,
- * after which it restores the camera and unfreezes the players. Releasing the plate or raising the
- * lever resets timer and cameraMoved, so the pan can run again.
+ * after which it restores the camera and unfreezes the players. Releasing the plate (once a pan has
+ * ended) or raising the lever resets timer and cameraMoved, so the pan can run again.
  */
 using UnityEngine;
 using UnityEngine.U2D;
@@ -72,7 +72,7 @@ public class MoveCameraToObject : MonoBehaviour
                 isTurnedOn = true;
             }
 
-            else
+            else if (!moveCam)
             {
                 isTurnedOn = false;
                 cameraMoved = false;

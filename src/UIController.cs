@@ -188,7 +188,7 @@ public class UIController : MonoBehaviour {
             else if (menuIndex == (int)(MENUINDEXES.EXIT))
             {
                 ExitNoButton();
-                menuIndex = (int)(MENUINDEXES.OPTIONS);
+                menuIndex = (int)(MENUINDEXES.PAUSE);
                 GetComponent<AudioSource>().Play();
             }
         }
@@ -365,6 +365,7 @@ public class UIController : MonoBehaviour {
         //deactivate audios Options panel and activate the options menu
         audioPanel.SetActive(false);
         optionsPanel.SetActive(true);
+        menuIndex = (int)(MENUINDEXES.OPTIONS);
     }
 
 
@@ -433,11 +434,13 @@ public class UIController : MonoBehaviour {
     {
         displayPanel.SetActive(false);
         optionsPanel.SetActive(true);
+        menuIndex = (int)(MENUINDEXES.OPTIONS);
     }
 
     public void BackToOptionsMenuFromControlsButton()
     {
         controlsPanel.SetActive(false);
         optionsPanel.SetActive(true);
+        menuIndex = (int)(MENUINDEXES.OPTIONS);
     }
 }

@@ -693,6 +693,8 @@ public class EnemyCameraEffectTests : GameTest
         Assert.NotEqual(before, shaken.textInfo.meshInfo[0].mesh.vertices); // shaken anew
         for (int n = 0; n < 4; n++)
             Assert.InRange((shaken.textInfo.meshInfo[0].mesh.vertices[n] - source[n]).magnitude, 0.01f, 6f); // a few units at most
+        Vector3[] shook = shaken.textInfo.meshInfo[0].mesh.vertices;
+        Assert.InRange(((shook[0] + shook[2]) / 2 - (source[0] + source[2]) / 2).magnitude, 0f, 0.5f); // about its own place
         shaken.text = "A longer line";
         EngineHost.RunSeconds(0.2f);
         Assert.Equal(13 * 4, shaken.textInfo.meshInfo[0].mesh.vertices.Length); // rebuilt for the new text

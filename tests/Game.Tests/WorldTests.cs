@@ -983,11 +983,12 @@ public class WorldTests : GameTest
             l.bCollider = Scenes.Add<BoxCollider2D>(Scenes.Obj("Night Light", Vector3.zero, g.transform), c => c.isTrigger = true);
             l.levelToLoad = 3;
         });
+        AudioSource sound = fire.GetComponent<AudioSource>();
         Frames(2);
         Assert.True(Male.isSitting && Female.isSitting && Male.isStuned && Female.isStuned);
         VignetteAndChromaticAberration dim = Camera.main.GetComponent<VignetteAndChromaticAberration>();
         EngineHost.RunSeconds(0.5f);
-        Assert.True(dim.enabled && dim.intensity > 0.4f && fire.GetComponent<AudioSource>().isPlaying);
+        Assert.True(dim.enabled && dim.intensity > 0.4f && sound.isPlaying);
         EngineHost.RunSeconds(1.6f);         // dim, then the clip's last 3 s: the next level loads on top
         Assert.True(SceneManager.GetSceneByName("Level1").isLoaded && SceneManager.GetSceneByName("Tutorial").isLoaded);
         Assert.Equal("Burnt Out", fire.GetComponent<SkeletonAnimation>().state.GetCurrent(0).Animation.Name);
@@ -996,6 +997,8 @@ public class WorldTests : GameTest
         Assert.Equal("Level1", SceneManager.GetActiveScene().name);
         Assert.False(Male.isSitting || Female.isSitting || Male.isStuned || dim.enabled);
         Assert.True(fire == null);
+        EngineHost.RunSeconds(1f);
+        Assert.False(sound.isPlaying);       // the 4 s clip played once, from the start of the dim
     }
 
     #endregion
@@ -1068,6 +1071,19 @@ public class WorldTests : GameTest
         Assert.Equal(-1000f, cam.transform.position.z);
         EngineHost.RunSeconds(0.6f);
         Assert.True(cam.GetComponent<ComplexCamera>().enabled && !Male.isStuned && !Female.isStuned);
+    }
+
+    [Fact]
+    public void J52_PanEndsThoughThePlateIsLeftMidway()
+    {
+        Play();
+        SwitchContactPlate plate = Put<SwitchContactPlate>(600, 300, 150, 40);   // in the air: a crate falls through it
+        Put<MoveCameraToObject>(2000, 500, 0, 0, (g, m) => m.ConnectedSwitch = plate);
+        Crate(600, 400);
+        Frames(40);
+        Assert.True(!plate.isDepressed && Male.isStuned);
+        EngineHost.RunSeconds(4f);
+        Assert.True(Camera.main.GetComponent<ComplexCamera>().enabled && !Male.isStuned && !Female.isStuned);
     }
 
     #endregion

@@ -58,7 +58,7 @@ namespace TMPro.Examples
 
         void ON_TEXT_CHANGED(Object obj)
         {
-            if (obj = m_TextComponent)
+            if (obj == m_TextComponent)
                 hasTextChanged = true;
         }
 
@@ -159,7 +159,7 @@ namespace TMPro.Examples
                         // between 19 and 21 units.
                         float randomScale = Random.Range(0.95f, 1.05f);
 
-                        Matrix4x4 matrix = Matrix4x4.TRS(Vector3.one, Quaternion.identity, Vector3.one * randomScale);
+                        Matrix4x4 matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, Vector3.one * randomScale);
 
                         copyOfVertices[meshIndex][vertexIndex + 0] = matrix.MultiplyPoint3x4(copyOfVertices[meshIndex][vertexIndex + 0]);
                         copyOfVertices[meshIndex][vertexIndex + 1] = matrix.MultiplyPoint3x4(copyOfVertices[meshIndex][vertexIndex + 1]);
@@ -182,7 +182,7 @@ namespace TMPro.Examples
 
                         // The same per-line rotation value is reused for every character on that
                         // line.
-                        matrix = Matrix4x4.TRS(Vector3.one, rotation, Vector3.one);
+                        matrix = Matrix4x4.TRS(Vector3.zero, rotation, Vector3.one);
 
                         copyOfVertices[meshIndex][vertexIndex + 0] = matrix.MultiplyPoint3x4(copyOfVertices[meshIndex][vertexIndex + 0]);
                         copyOfVertices[meshIndex][vertexIndex + 1] = matrix.MultiplyPoint3x4(copyOfVertices[meshIndex][vertexIndex + 1]);

@@ -409,7 +409,14 @@ namespace UnityEngine.SceneManagement
         public static int sceneCount { get { return loaded.Count; } }
         public static int sceneCountInBuildSettings { get { return buildNames.Count; } }
         public static Scene GetActiveScene() { return active; }
-        public static bool SetActiveScene(Scene s) { if (!s.isLoaded) return false; active = s; return true; }
+        // as in Unity, an invalid scene (GetSceneByBuildIndex of one not loaded yet) throws
+        public static bool SetActiveScene(Scene s)
+        {
+            if (!s.IsValid()) throw new ArgumentException("SceneManager.SetActiveScene failed; invalid scene");
+            if (!s.isLoaded) return false;
+            active = s;
+            return true;
+        }
         public static Scene GetSceneByBuildIndex(int i) { return loaded.FirstOrDefault(s => s.index == i); }
         public static Scene GetSceneByName(string n) { return loaded.FirstOrDefault(s => s.sceneName == n); }
         public static Scene GetSceneAt(int i) { return loaded[i]; }
