@@ -27,9 +27,9 @@ public class AnimalEnergyBars : MonoBehaviour {
             Destroy(gameObject);
         }
 
+        amuletCanvas = GetComponentInChildren<Canvas>();
         if(amuletCanvas.isActiveAndEnabled)
         {
-            amuletCanvas = GetComponentInChildren<Canvas>();
             amuletCanvas.worldCamera = Camera.main;
             
             if(SceneManager.GetActiveScene().name == "MasterScene" || SceneManager.GetActiveScene().name == "Tutorial")

@@ -121,6 +121,8 @@ public class AnimalWhisper : MonoBehaviour
         skeletonAnimator = GetComponent<SkeletonAnimator>();
         //get the animator for the animal so we can link it to the SuperStateMachine
         anim = GetComponent<Animator>();
+        // the gravity to give back when a climb ends, until a monkey entering a climbable records its own
+        priorGravity = GetComponent<Rigidbody2D>().gravityScale;
         // fills the dictonary with all the states
         fsm.Add(AnimalStates.IDLE, IdleState);
         fsm.Add(AnimalStates.MOVEMENT, MovementState);
@@ -213,7 +215,10 @@ public class AnimalWhisper : MonoBehaviour
                 }
 
                 //set up to see what type of climbable it is. Can be used with other animals.
-                Debug.Log(objID.identity);
+                if (objID != null)
+                {
+                    Debug.Log(objID.identity);
+                }
 
             }
         }

@@ -50,7 +50,7 @@ public class SnakeController : MonoBehaviour {
     /// mirror them.
     /// </summary>
     public Vector2 collisionFrontPosition = new Vector2(-90.0f, 0.0f);
-    public Vector2 collisionRearPosition = new Vector2(-90.0f, 0.0f);
+    public Vector2 collisionRearPosition = new Vector2(90.0f, 0.0f);
     public float collisionRadius = 50.0f;
 
     [Header("Attack Settings")]
@@ -82,7 +82,8 @@ public class SnakeController : MonoBehaviour {
     private GameObject playerHit;
 
     /// <summary>
-    /// Set by the trigger callbacks and cleared only in IdleState once the stun wait has passed.
+    /// Set by the trigger callbacks while a player is inside the trigger, cleared when a player leaves
+    /// it and in IdleState once the stun wait has passed.
     /// </summary>
     private bool inRange = false;
 
@@ -159,6 +160,10 @@ public class SnakeController : MonoBehaviour {
                 LungeAttack();
             }
         }
+    }
+
+    void OnTriggerExit2D(Collider2D other) {
+        if (other.gameObject.tag == "Player") inRange = false;
     }
 
     void OnCollisionEnter2D(Collision2D other) {

@@ -1,8 +1,8 @@
 /*
  * Lets the female character take control of the nearest Animal-tagged object within 500 units, and
- * limits that control with a draining energy value. Each frame, Update finds the closest animal
- * and caches its AnimalWhisper. CheckDistance then shows the animal's range sprite and turns its
- * own controller off or on according to female.isWhisper. While whispering, this shows the
+ * limits that control with a draining energy value. Each frame outside a whisper, Update finds the
+ * closest animal and caches its AnimalWhisper. CheckDistance then shows the animal's range sprite
+ * and turns its own controller off or on according to female.isWhisper. While whispering, this shows the
  * lightning effect, attaches its end to the animal, drains energy and keeps the male's state
  * machine off. Once energy reaches zero, EndAnimalWhisper hands the animal back and frees the
  * male.
@@ -50,8 +50,8 @@ public class WhisperController : MonoBehaviour
     {
 
 
-        //calls if the female has unlocked the whisper ability 
-        if (female.unlockedWhisper)
+        //calls if the female has unlocked the whisper ability and is not already controlling an animal
+        if (female.unlockedWhisper && !female.isWhisper)
         {
             //finds the closest animal to see if there is one there
             FindClosestAnimal();

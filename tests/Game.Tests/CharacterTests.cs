@@ -440,10 +440,29 @@ public class CharacterTests : GameTest
     }
 
     [Fact]
+    public void J27_WhisperKeepsToTheAnimalTakenWhenAnotherComesNearer()
+    {
+        AnimalWhisper first = null, other = null;
+        Play(() => { first = Animal("Monkey", new Vector3(-350f, 60f, 0f)); other = Animal("Monkey", new Vector3(100f, 60f, 0f)); });
+        female.UnlockWhisper();
+        female.Energy = 100f;
+        Hold(2, KeyCode.K, KeyCode.Semicolon);
+        Assert.Same(first.gameObject, AnimalWhisper.controlledAnimal);
+        Hold(50, KeyCode.J);   // driven off: the other, 300 from her, is now the nearer
+        Assert.True(first.transform.position.x < -520f);
+        Assert.Same(first.transform, female.GetComponent<WhisperController>().lightningEnd.transform.parent);
+        Assert.True(other.GetComponent<MonkeyStateMachine>().enabled);
+    }
+
+    [Fact]
     public void J27_WhisperedSnakeIsHandedBackWhenEnergyRunsOut()
     {
         AnimalWhisper snake = null;
-        Play(() => snake = Animal("Snake", new Vector3(-350f, 60f, 0f)));
+        Play(() =>
+        {
+            snake = Animal("Snake", new Vector3(-350f, 60f, 0f));
+            Box("Vine", new Vector3(-280f, 60f, 0f), "Climbable", new Vector2(20f, 200f));   // one without an identity
+        });
         SnakeController own = snake.GetComponent<SnakeController>();
         female.GetComponent<WhisperController>().animalEnergyDrain = 50f;
         female.UnlockWhisper();
@@ -452,6 +471,8 @@ public class CharacterTests : GameTest
         Assert.True(female.isWhisper);
         Assert.False(own.enabled);
         Assert.Equal(SnakeController.SnakeStates.IDLE, own.curState);
+        Hold(20, KeyCode.L);   // driven into the vine
+        Assert.True(snake.transform.position.x > -320f);
         EngineHost.RunSeconds(1.2f);
         Assert.False(female.isWhisper);
         Assert.True(own.enabled);

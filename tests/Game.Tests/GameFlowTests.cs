@@ -42,6 +42,8 @@ public class GameFlowTests : GameTest
         Assert.Equal("MasterScene", Active);
         Assert.True(Loaded("Tutorial"));
         Assert.Equal("Male Character", GC.male.name);
+        Canvas amulet = Object.FindObjectOfType<AnimalEnergyBars>().amuletCanvas;   // looked up, hidden in MasterScene
+        Assert.True(!amulet.gameObject.activeSelf && amulet.worldCamera == Camera.main);
         Type[] kept = { typeof(GameController), typeof(NewInput), typeof(ComplexCamera), typeof(UIController), typeof(InGameCanvas),
             typeof(AnimalEnergyBars), typeof(DoNotDestroyOnLoad), typeof(MustHavesLoad) };
         Object[] first = kept.Select(Object.FindObjectOfType).ToArray();
