@@ -43,18 +43,15 @@ public class ActivationBehaviour : MonoBehaviour {
 
 	void OnTriggerExit2D(Collider2D other)
 	{
-		if (hasBeenActivated == true)
+		if (other.gameObject.name == "Female Character")
 		{
-			if (other.gameObject.name == "Female Character")
-			{
-				femaleIn = false;
-				hasBeenActivated = false;
-			}
-			if (other.gameObject.name == "Male Character")
-			{
-				maleIn = false;
-				hasBeenActivated = false;
-			}
+			femaleIn = false;
+			hasBeenActivated = false;
+		}
+		if (other.gameObject.name == "Male Character")
+		{
+			maleIn = false;
+			hasBeenActivated = false;
 		}
 	}
 }

@@ -29,7 +29,7 @@ public class BlockSpawner : MonoBehaviour {
 
         if (blockObject != null && dangerObject != null)
         {
-            Vector3 posBlock = transform.localPosition;
+            Vector3 posBlock = transform.position;
             Vector3 posDanger = posBlock;
 
             posBlock.x += blockSizeOffset.x;
@@ -51,7 +51,8 @@ public class BlockSpawner : MonoBehaviour {
                 GameObject goBlock = (GameObject)Instantiate(blockObject, posBlock, Quaternion.identity);
                 // The parent is placed at the block, so both children fall as one body carried by
                 // its Rigidbody2D.
-                GameObject goParent = (GameObject)Instantiate(new GameObject(), posBlock, Quaternion.identity);
+                GameObject goParent = new GameObject();
+                goParent.transform.position = posBlock;
                 goParent.name = "Parent Danger";
                 Rigidbody2D rb = goParent.AddComponent(typeof(Rigidbody2D)) as Rigidbody2D;
                 rb.gravityScale = objectGravityScale;
@@ -87,7 +88,8 @@ public class BlockSpawner : MonoBehaviour {
         _pos.x += blockSize.x;
 
         GameObject goBlock = (GameObject)Instantiate(blockObject, _position, Quaternion.identity);
-        GameObject goParent = (GameObject)Instantiate(new GameObject(), _position, Quaternion.identity);
+        GameObject goParent = new GameObject();
+        goParent.transform.position = _position;
         goParent.name = "Parent Danger";
         Rigidbody2D rb = goParent.AddComponent(typeof(Rigidbody2D)) as Rigidbody2D;
         rb.gravityScale = objectGravityScale;

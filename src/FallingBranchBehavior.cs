@@ -15,7 +15,7 @@ public class FallingBranchBehavior : MonoBehaviour {
 		rigi = GetComponentInParent<Rigidbody2D>();
 		rigi.isKinematic = true;
 		originalPos= parentPos.position;
-		originalRotation = parentPos.localRotation;
+		originalRotation = parentPos.rotation;
 		parentSprite = GetComponentInParent<SpriteRenderer>();
 	}
 	

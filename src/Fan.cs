@@ -85,6 +85,8 @@ public class Fan : MonoBehaviour {
 
 	void Update ()
 	{
+		SetFanDirection ();
+
 		if (toggleFan == true) {
 			if (Plate != null) {
 				if (Plate.isDepressed == true) {
@@ -119,6 +121,11 @@ public class Fan : MonoBehaviour {
 					leafParticles[i].Play();
 					particlesPlaying = true;
 				}	
+			} else if (isTurnedOn == false && particlesPlaying == true) {
+				for (int i = 0; i < leafParticles.Length; i++) {
+					leafParticles[i].Stop();
+				}
+				particlesPlaying = false;
 			}
 		}
 	}

@@ -39,7 +39,7 @@ public class MoveBoxHopperPlatforms : MonoBehaviour {
 		if (Lever != null) {
 			if (Lever.isUp == false) {
 
-				if (CharacterDeath.charactersAreMoving == false) {
+				if (CharacterDeath.charactersAreMoving == false && transform.position.x < target.position.x) {
 					timer += Time.deltaTime;
 				}
 			
@@ -59,7 +59,7 @@ public class MoveBoxHopperPlatforms : MonoBehaviour {
 			transform.position = (Vector3)new Vector2(originalPos.x + Mathf.PingPong (moveSpeed * timer, 20000), originalPos.y);
 		}
 
-		if (transform.position == target.position) {
+		if (transform.position.x >= target.position.x) {
 			isTurnedOn = false;
 		}
 	}

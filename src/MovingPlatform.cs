@@ -235,8 +235,8 @@ public class MovingPlatform : MonoBehaviour
     }
 
     /// <summary>
-    /// Pauses the platform when it is within 1 unit of the far end, or within 1 unit of the start
-    /// once didTravelUp is set. It sets isPaused so the timer stops, counts idleTimer up by
+    /// Pauses the platform once when it comes within 1 unit of the far end, and once within 1 unit
+    /// of the start after didTravelUp is set. It sets isPaused so the timer stops, counts idleTimer up by
     /// fixedDeltaTime, and releases at idleTime; with 1.5 and a 0.02 s step that takes 75 steps.
     /// Vertical wins if both axes are set.
     /// </summary>
@@ -245,7 +245,7 @@ public class MovingPlatform : MonoBehaviour
         if (isVertical)
         {
             travelDistance = (originalPos.y + verticalDistance) - 1.0f;
-            if (this.gameObject.transform.position.y >= travelDistance)
+            if (this.gameObject.transform.position.y >= travelDistance && (!didTravelUp || isPaused))
             {
                 didTravelUp = true;
                 idleTimer += Time.fixedDeltaTime;
@@ -275,7 +275,7 @@ public class MovingPlatform : MonoBehaviour
         else if (isHorizontal)
         {
             travelDistance = (originalPos.x + horizontalDistance) - 1.0f;
-            if (this.gameObject.transform.position.x >= travelDistance)
+            if (this.gameObject.transform.position.x >= travelDistance && (!didTravelUp || isPaused))
             {
                 didTravelUp = true;
                 idleTimer += Time.fixedDeltaTime;

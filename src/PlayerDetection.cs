@@ -43,4 +43,16 @@ public class PlayerDetection : MonoBehaviour
 			femaleIn = true;
 		}
 	}
+
+	private void OnTriggerExit2D (Collider2D other)
+	{
+		if (other.name == "Male Character")
+		{
+			maleIn = false;
+		}
+		if (other.name == "Female Character")
+		{
+			femaleIn = false;
+		}
+	}
 }

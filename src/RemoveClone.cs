@@ -21,10 +21,11 @@ public class RemoveClone : MonoBehaviour {
     {
         curTime += Time.deltaTime;
 
-        // curTime is never reset, so after a re-enable the object turns off again on its next
-        // Update. A value of zero or less disables it on the first frame.
+        // curTime starts again from zero, so a re-enabled object stays its full time. A value of
+        // zero or less disables it on the first frame.
         if (curTime >= timeTillDisable)
         {
+            curTime = 0f;
             gameObject.SetActive(false);
         }
     }

@@ -84,6 +84,10 @@ public class SkillOnePuzzleManager : MonoBehaviour
 
                 allGreen = true;
             }
+            else
+            {
+                allGreen = false;
+            }
 
         }
         else

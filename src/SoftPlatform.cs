@@ -8,11 +8,13 @@ using UnityEngine;
 public class SoftPlatform : MonoBehaviour
 {
     LayerMask layerOld;
+    LayerMask parentLayerOld;
 
     private void Awake()
     {
-        // The child's own starting layer is saved and later given back to the parent too.
+        // Each object's own starting layer is saved and given back to it on exit.
         layerOld = gameObject.layer;
+        parentLayerOld = transform.parent.gameObject.layer;
     }
 
     void OnTriggerEnter2D(Collider2D col)
@@ -24,6 +26,7 @@ public class SoftPlatform : MonoBehaviour
     void OnTriggerExit2D(Collider2D col)
     {
         Physics2D.IgnoreCollision(col, transform.parent.GetComponent<Collider2D>(), false);
-        gameObject.layer = gameObject.transform.parent.gameObject.layer = layerOld;
+        gameObject.layer = layerOld;
+        gameObject.transform.parent.gameObject.layer = parentLayerOld;
     }
 }

@@ -511,6 +511,12 @@ public class CharacterTests : GameTest
         EngineHost.RunSeconds(30f);
         Assert.Empty(sm.specClones);
         Assert.True(second == null);
+        RemoveClone reused = Make<RemoveClone>("Clone", Vector3.zero, (g, r) => r.timeTillDisable = 1f);
+        EngineHost.RunSeconds(1.1f);
+        Assert.False(reused.gameObject.activeSelf);
+        reused.gameObject.SetActive(true);  // used again: it stays its full time
+        Frames(2);
+        Assert.True(reused.gameObject.activeSelf);
     }
 
     [Fact]

@@ -221,6 +221,7 @@ public class WorldTests : GameTest
     {
         Play();
         MovingPlatform lift = Platform(2000, 400, m => { m.isVertical = true; m.movementSpeed = 200; m.verticalDistance = 100; });
+        MovingPlatform slow = Platform(2500, 400, m => { m.isVertical = true; m.verticalDistance = 10; });   // default speed: under 1 a step
         EngineHost.RunSeconds(0.6f);
         Assert.Equal(500f, Y(lift), 1);      // at the top after 0.5 s ...
         EngineHost.RunSeconds(1.2f);
@@ -228,12 +229,17 @@ public class WorldTests : GameTest
         Assert.True(lift.didTravelUp);
         EngineHost.RunSeconds(0.6f);
         Assert.True(Y(lift) < 480f);
+        Assert.True(Y(slow) < 405f);        // it too paused once at the top
 
         MovingPlatform ride = Platform(-100, 400, m => { m.togglePlatform = m.isHorizontal = true; m.movementSpeed = 200; });
         Put("Detection", -150, 105, 100, 100, g => g.AddComponent<PlayerDetection>()).transform.SetParent(ride.transform);
         Frames(30);
         Assert.Equal(-100f, X(ride));        // only she stands in it
-        Hold(12, MaleLeft);                  // he joins her: it runs on its own from then on
+        Hold(15, FemaleLeft);                // she leaves, he comes in alone
+        Hold(12, MaleLeft);
+        Frames(30);
+        Assert.Equal(-100f, X(ride));
+        Hold(15, FemaleRight);               // she joins him: it runs on its own from then on
         Frames(30);
         Assert.True(X(ride) > -50f && !ride.togglePlatform);
     }
@@ -290,6 +296,8 @@ public class WorldTests : GameTest
         });
         p.GetComponent<BoxCollider2D>().isTrigger = false;
         Put<StopBoxHopper>(1400, 300, 50, 50, (g, s) => s.ConnectedLever = lever);
+        Transform near = Put("Near", 1100, 600, 0, 0).transform;
+        MoveBoxHopperPlatforms q = Put<MoveBoxHopperPlatforms>(1000, 600, 0, 0, (g, m) => { m.target = near; m.ConnectedLever = lever; });
         Rigidbody2D crate = Crate(1000, 370);   // standing on it
         Frames(2);
         Assert.Same(p.transform, crate.transform.parent);
@@ -299,6 +307,7 @@ public class WorldTests : GameTest
         Assert.True(lever.isUp);
         Assert.InRange(X(p), 1275f, 1300f);
         Assert.Equal(X(p), X(crate), 1);
+        Assert.InRange(X(q), 1100f, 1106f);  // the other one stopped at its target
     }
 
     [Fact]
@@ -385,6 +394,7 @@ public class WorldTests : GameTest
         Frames(40);
         Assert.Equal(100f, crate.gravityScale);
         Assert.Equal(50f, Y(crate), 1);
+        Assert.False(fan.GetComponentInChildren<ParticleSystem>().isPlaying);
     }
 
     [Fact]
@@ -401,6 +411,9 @@ public class WorldTests : GameTest
         BoxCollider wind = Put<BoxCollider>(0, 0, 0, 0, (g, b) => Scenes.Add<FanColliderController>(g, c => c.mainCollider = fan.GetComponent<BoxCollider2D>()));
         EngineHost.RunSeconds(5.1f);
         Assert.True(fan.isBlowingUp && fan.isBlowingRight && !fan.isBlowingDown && !fan.isBlowingLeft);
+        Rigidbody2D crate = Crate(X(fan), Y(fan));
+        Frames(5);
+        Assert.True(crate.velocity.x > 0);   // blown up and right now
         Assert.InRange(X(fan), 1700f, 1800f);     // turned 51 degrees about the center
         Assert.Equal(600f, wind.size.y);
         Hold(40, MaleRight);
@@ -623,6 +636,9 @@ public class WorldTests : GameTest
         Object.Destroy(blocks[2]);
         EngineHost.RunSeconds(3.1f);
         Assert.True(m.allGreen && Anim(m).GetBool("IsOpen"));
+        Object.Destroy(GameObject.Find("Skill1Crushable (2)"));   // block 3 and 4 back to yellow
+        EngineHost.RunSeconds(3.1f);
+        Assert.False(m.allGreen || Anim(m).GetBool("IsOpen"));
     }
 
     #endregion
@@ -809,8 +825,7 @@ public class WorldTests : GameTest
         Play();
         Male.UnlockSlam(); Female.UnlockWhisper();
         GameObject soft = Put("Soft Platform", 0, 400, 300, 40, g => g.layer = LayerMask.NameToLayer("Ground"), true);
-        GameObject passage = Put("Passage", 0, 400, 300, 100, g => { g.layer = soft.layer; g.AddComponent<SoftPlatform>(); });
-        passage.transform.SetParent(soft.transform);
+        Put("Passage", 0, 400, 300, 100, g => { g.transform.SetParent(soft.transform); g.AddComponent<SoftPlatform>(); });
         Put<StopCharacterMove>(0, 700, 300, 20);
         Put<ResetSkills>(-800, 105, 100, 200);
         Frames(2);
@@ -1133,7 +1148,11 @@ public class WorldTests : GameTest
         Frames(30);                          // only he stands on it
         Assert.False(gear.isActive);
         Assert.Equal(0f, gear.transform.eulerAngles.z);
+        Hold(20, MaleRight);                 // he leaves before she comes
         Hold(20, FemaleRight);
+        Frames(5);
+        Assert.False(gear.isActive);
+        Hold(20, MaleLeft);
         EngineHost.RunSeconds(1f);
         Assert.True(gear.isActive);
         Assert.InRange(gear.transform.eulerAngles.z, 9f, 12f);
