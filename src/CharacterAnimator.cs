@@ -32,7 +32,7 @@ public class CharacterAnimator : MonoBehaviour
 		anim.SetFloat("VerticalSpeedAbs", System.Math.Abs(character.body2D.velocity.y));
 		anim.SetFloat("HorizontalSpeed", character.body2D.velocity.x);
 		anim.SetFloat("HorizontalSpeedAbs", System.Math.Abs(character.body2D.velocity.x));
-		anim.SetFloat("AnyMoveAbs", System.Math.Abs(character.Horizontal + character.Vertical));
+		anim.SetFloat("AnyMoveAbs", System.Math.Abs(character.Horizontal) + System.Math.Abs(character.Vertical));
 		anim.SetBool("Crouching", character.isCrouching);
 		anim.SetBool("Rolling", character.isRolling);
 		anim.SetBool("Walking", character.isWalking);

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
 
@@ -204,8 +205,8 @@ public class Characters : MonoBehaviour
     public string climb_tag = "Climb";
     #endregion
 
-    // Encapsulation
-    private Characters charactersScript;
+    // Encapsulation: the first character of each kind, kept across loads; later copies destroy themselves
+    private static readonly Dictionary<System.Type, Characters> charactersScript = new Dictionary<System.Type, Characters>();
 
     #region Input Script 
     [HideInInspector] public InputCheck input;
@@ -236,12 +237,14 @@ public class Characters : MonoBehaviour
         spriteRend = GetComponent<SpriteRenderer>();
         input = GetComponent<InputCheck>();
         #region Character Identifier Code
-        if (charactersScript == null)
+        Characters _kept;
+        charactersScript.TryGetValue(GetType(), out _kept);
+        if (_kept == null)
         {
             DontDestroyOnLoad(gameObject);
-            charactersScript = this;
+            charactersScript[GetType()] = this;
         }
-        else if (charactersScript != this)
+        else if (_kept != this)
         {
             Destroy(gameObject);
         }
@@ -399,10 +402,10 @@ public class Characters : MonoBehaviour
         }
 
         Vector3 _negativeY = new Vector3(0, collisionTopDistance, 0);
-        Vector3 _origin2 = transform.localPosition;
+        Vector3 _origin2 = transform.position;
         _origin2.y += collisionTopPositionOrigin.y;
         _origin2.x += collisionTopPositionOrigin.x;
-        Vector3 _end = transform.localPosition;
+        Vector3 _end = transform.position;
         _end.y += collisionTopPositionEnd.y;
         _end.x += collisionTopPositionEnd.x;
 
@@ -587,8 +590,8 @@ public class Characters : MonoBehaviour
 
             if (_onGround && _checkAxis)
             {
-                float _currentVerticalSpeed = speedVertical;
-                body2D.velocity = new Vector2(_rigidbody.velocity.x, _currentVerticalSpeed);
+                float _currentVerticalSpeed = _speed;
+                _rigidbody.velocity = new Vector2(_rigidbody.velocity.x, _currentVerticalSpeed);
             }
         }
     }
@@ -908,7 +911,7 @@ public class Characters : MonoBehaviour
     protected virtual void ThrowBehaviour()
     {
         float _castingForceX = isFacingRight ? Mathf.Abs(throw_force.x) : -Mathf.Abs(throw_force.x);
-        float _castingForceY = isFacingRight ? Mathf.Abs(throw_force.y) : -Mathf.Abs(throw_force.y);
+        float _castingForceY = Mathf.Abs(throw_force.y);
         grab_rigidbody.velocity = new Vector2(_castingForceX, _castingForceY);
         isThrowing = false;
         throw_timeHold_counter = 0f;
@@ -932,9 +935,9 @@ public class Characters : MonoBehaviour
             Vector3 _objectPosition = transform.position - _rigidbody.gameObject.transform.position;
             float _distance = _objectPosition.magnitude;
 
-            if (_distance > (transform.position.y + drag_distanceRange.y))
+            if (_distance > Mathf.Abs(drag_distanceRange.y))
             {
-                _rigidbody = null;
+                drag_released = true;
                 return;
             }
 
@@ -1163,8 +1166,11 @@ public class Characters : MonoBehaviour
             drag_rigidbody = null;
         }
 
-        speedHorizontal = savedSpeedWalk;
-        speedRun = savedSpeedRun;
+        if (isDragging)
+        {
+            speedHorizontal = savedSpeedWalk;
+            speedRun = savedSpeedRun;
+        }
         drag_can = false;
         drag_pressed = false;
         drag_released = false;

@@ -43,6 +43,7 @@ public class FemaleDataModel : Characters
     WhisperController whispController;
 
     float CharacterProximity;
+    bool dragLoopPlaying;
 
     [Space(5)]
     public float GlideEnergyCost = 15f;
@@ -85,11 +86,14 @@ public class FemaleDataModel : Characters
       
         if(isDragging && cInput.GetAxis("FemaleHorizontal") != 0)
         {
-            MasterAudio.PlaySound3DAtTransform("SFX_Power_Drag_Loop_01", transform,1);
+            if (!dragLoopPlaying)
+                MasterAudio.PlaySound3DAtTransform("SFX_Power_Drag_Loop_01", transform,1);
+            dragLoopPlaying = true;
         }
         else if (!isDragging || cInput.GetAxis("FemaleHorizontal") == 0)
         {
             MasterAudio.StopSoundGroupOfTransform(transform, "SFX_Power_Drag_Loop_01");
+            dragLoopPlaying = false;
         }
 
         if (isClimbing && cInput.GetAxis("FemaleHorizontal") != 0 || isClimbing && cInput.GetAxis("FemaleVertical") != 0)

@@ -25,6 +25,7 @@ public class MaleDataModel : Characters
     [HideInInspector]
     public float Proximity;
     bool cloneCooldown;
+    bool dragLoopPlaying;
 
     [HideInInspector]
     public bool canCastSprint;
@@ -58,11 +59,14 @@ public class MaleDataModel : Characters
 
         if (isDragging && cInput.GetAxis("MaleHorizontal") != 0)
         {
-            MasterAudio.PlaySound3DAtTransform("SFX_Power_Drag_Loop_01", transform,1);
+            if (!dragLoopPlaying)
+                MasterAudio.PlaySound3DAtTransform("SFX_Power_Drag_Loop_01", transform,1);
+            dragLoopPlaying = true;
         }
         else if (!isDragging || cInput.GetAxis("MaleHorizontal") == 0)
         {
             MasterAudio.StopSoundGroupOfTransform(transform, "SFX_Power_Drag_Loop_01");
+            dragLoopPlaying = false;
         }
 
         if (isClimbing && cInput.GetAxis("MaleHorizontal") != 0 || isClimbing && cInput.GetAxis("MaleVertical") != 0)

@@ -180,6 +180,22 @@ public class CharacterTests : GameTest
     }
 
     [Fact]
+    public void J20_UnderALowCeilingOnARaftStaysCrouched()
+    {
+        Play(() =>
+        {
+            Scenes.Ground("Raft", 1000f, 0f, 3000f, 20f).AddComponent<ParentCollidingObject>();
+            Scenes.Ground("Ceiling", 0f, 250f, 200f, 100f);
+        });
+        Down(KeyCode.D);
+        Frames(3);
+        Up(KeyCode.D);
+        Frames(3);
+        Assert.Equal("Raft", male.transform.parent.name);
+        Assert.True(male.isCrouching);
+    }
+
+    [Fact]
     public void J20_RollWaitsOutItsCooldownAndNeedsEnergy()
     {
         Play();
@@ -202,17 +218,21 @@ public class CharacterTests : GameTest
         Assert.True(male.isRolling);
     }
 
-    [Fact]
-    public void J21_DragADragObject()
+    [Theory]
+    [InlineData(0f)]
+    [InlineData(-1000f)]   // on a lower ledge
+    public void J21_DragADragObject(float y)
     {
         Rigidbody2D crate = null;
         Play(() =>
         {
-            GameObject g = Box("Crate", new Vector3(100f, 50f, 0f), "Drag", new Vector2(220f, 100f));
+            Scenes.Ground("Ledge", 0f, y, 1000f);
+            GameObject g = Box("Crate", new Vector3(100f, y + 50f, 0f), "Drag", new Vector2(220f, 100f));
             g.layer = LayerMask.NameToLayer("Ground");
             Scenes.Add<BoxCollider2D>(g, c => c.size = new Vector2(100f, 100f));
             crate = Scenes.Add<Rigidbody2D>(g, b => b.gravityScale = 100f);
         });
+        male.transform.position = new Vector3(0f, y, 0f);
         Down(KeyCode.A);
         Frames(3);
         Assert.True(male.isDragging);
@@ -240,7 +260,7 @@ public class CharacterTests : GameTest
         Assert.False(body.simulated);
         Down(KeyCode.F);
         Frames(20);
-        Assert.True(male.transform.position.x > 100f);
+        Assert.Equal(16 * (150f - GroundFriction) * 0.02f, male.transform.position.x, 0);   // carried at half the walking speed
         Assert.InRange(Vector3.Distance(male.grab_parentObject.position, crate.transform.position), 0f, 10.5f);   // a step behind
         Up(KeyCode.F);
         Hold(2, KeyCode.A);

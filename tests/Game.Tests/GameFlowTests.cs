@@ -43,7 +43,7 @@ public class GameFlowTests : GameTest
         Assert.True(Loaded("Tutorial"));
         Assert.Equal("Male Character", GC.male.name);
         Type[] kept = { typeof(GameController), typeof(NewInput), typeof(ComplexCamera), typeof(UIController), typeof(InGameCanvas),
-            typeof(AnimalEnergyBars), typeof(DoNotDestroyOnLoad), typeof(MustHavesLoad) };
+            typeof(AnimalEnergyBars), typeof(DoNotDestroyOnLoad), typeof(MustHavesLoad), typeof(MaleDataModel), typeof(FemaleDataModel) };
         Object[] first = kept.Select(Object.FindObjectOfType).ToArray();
         GameObject male = GC.male, female = GC.female;
 
