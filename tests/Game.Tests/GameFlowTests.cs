@@ -45,7 +45,7 @@ public class GameFlowTests : GameTest
         Canvas amulet = Object.FindObjectOfType<AnimalEnergyBars>().amuletCanvas;   // looked up, hidden in MasterScene
         Assert.True(!amulet.gameObject.activeSelf && amulet.worldCamera == Camera.main);
         Type[] kept = { typeof(GameController), typeof(NewInput), typeof(ComplexCamera), typeof(UIController), typeof(InGameCanvas),
-            typeof(AnimalEnergyBars), typeof(DoNotDestroyOnLoad), typeof(MustHavesLoad) };
+            typeof(AnimalEnergyBars), typeof(DoNotDestroyOnLoad), typeof(MustHavesLoad), typeof(MaleDataModel), typeof(FemaleDataModel) };
         Object[] first = kept.Select(Object.FindObjectOfType).ToArray();
         GameObject male = GC.male, female = GC.female;
 
