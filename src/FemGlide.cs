@@ -9,6 +9,9 @@ public class FemGlide : MonoBehaviour {
 
     bool canGlide;
 
+    bool isGliding;
+    float priorGravityScale;
+
     Rigidbody2D rigi;
 
 	// Use this for initialization
@@ -23,13 +26,24 @@ public class FemGlide : MonoBehaviour {
 
         CheckForFalling();
 
-        // For each frame the axis is held during a fall, gravityScale halves again and vertical
-        // speed is divided by 1.2. For example, starting from 1, two frames give 0.5 and then
-        // 0.25.
+        // While the axis is held during a fall, gravityScale is half of what it was when the hold
+        // began and vertical speed is divided by 1.2 each frame. When the hold or the fall ends,
+        // the gravity comes back, unless something else (a climb) has set it since.
         if (isFalling && cInput.GetAxis("FemaleInteract") != 0)
         {
-            rigi.gravityScale = rigi.gravityScale / 2f;
+            if (!isGliding)
+            {
+                priorGravityScale = rigi.gravityScale;
+                rigi.gravityScale = priorGravityScale / 2f;
+                isGliding = true;
+            }
             rigi.velocity = new Vector2(rigi.velocity.x, rigi.velocity.y / 1.2f);
+        }
+        else if (isGliding)
+        {
+            if (rigi.gravityScale == priorGravityScale / 2f)
+                rigi.gravityScale = priorGravityScale;
+            isGliding = false;
         }
         
     }

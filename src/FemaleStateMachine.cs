@@ -97,12 +97,15 @@ public class FemaleStateMachine : MonoBehaviour
         {
             if (cInput.GetButton("FemaleJump") && female.Energy > 0 && !female.isClimbing && female.isFalling && !female.isRolling)
             {
+                if (female.isGlide == false && female.Energy > 15)
+                {
+                    MasterAudio.PlaySound("SFX_Power_Fly_Loop_02");
+
+                    glideParticles.SetActive(true);
+                    glideParticles.GetComponentInChildren<ParticleSystem>().Play();
+                }
+
                 female.isGlide = true;
-
-                MasterAudio.PlaySound("SFX_Power_Fly_Loop_02");
-
-                glideParticles.SetActive(true);
-                glideParticles.GetComponentInChildren<ParticleSystem>().Play();
 
                 if (female.Energy > 15)
                 {
@@ -132,9 +135,13 @@ public class FemaleStateMachine : MonoBehaviour
                     }
                 }
             }
-            if (cInput.GetButtonUp("FemaleJump") || female.isOnGround == true || female.isClimbing == true || female.isOnMoss || female.isOnSlime)
+            if (cInput.GetButtonUp("FemaleJump") || female.isOnGround == true || female.isClimbing == true || female.isOnMoss || female.isOnSlime || female.isGlide == false)
             {
                 female.isGlide = false;
+                if (body2D.gravityScale == female.character_priorGravityScale / 1.2f)
+                {
+                    body2D.gravityScale = female.character_priorGravityScale;
+                }
 
                 MasterAudio.StopAllOfSound("SFX_Power_Fly_Loop_02");
 

@@ -163,7 +163,7 @@ public class GravityBehavior : MonoBehaviour
 		femaleCharacter.GetComponent<Spine.Unity.SkeletonAnimation>().skeleton.flipX = false;
 		RevertAntiGravity(female);
 		yield return new WaitForSeconds(flipTime);
-		femaleCharacter.GetComponent<Transform>().rotation = new Quaternion(gameObject.transform.rotation.x, gameObject.transform.rotation.y, 0, 0);
+		femaleCharacter.GetComponent<Transform>().rotation = new Quaternion(gameObject.transform.rotation.x, gameObject.transform.rotation.y, 0, 1);
 		isFemaleGravitating = false;
 		StopCoroutine("RevertFemale");
 
@@ -175,7 +175,7 @@ public class GravityBehavior : MonoBehaviour
 		maleCharacter.GetComponent<Spine.Unity.SkeletonAnimation>().skeleton.flipX = false;
 		RevertAntiGravity(male);
 		yield return new WaitForSeconds(flipTime);
-		maleCharacter.GetComponent<Transform>().rotation = new Quaternion (gameObject.transform.rotation.x, gameObject.transform.rotation.y, 0, 0);
+		maleCharacter.GetComponent<Transform>().rotation = new Quaternion (gameObject.transform.rotation.x, gameObject.transform.rotation.y, 0, 1);
 		isMaleGravitating = false;
 		StopCoroutine("RevertMale");
 	}

@@ -206,30 +206,34 @@ public class JumpSoundController : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Leaving the zone whose flag is set keeps that flag; leaving one whose flag a neighbouring
+    /// zone's enter has already replaced changes nothing.
+    /// </summary>
     private void OnTriggerExit2D(Collider2D other)
     {
-        if (other.tag == "Stone")
+        if (other.tag == "Stone" && isStone)
         {
             isStone = true;
             isWater = false;
             isWood = false;
             isLeaves = false;
         }
-        else if (other.tag == "Leaves")
+        else if (other.tag == "Leaves" && isLeaves)
         {
             isLeaves = true;
             isStone = false;
             isWood = false;
             isWater = false;
         }
-        else if (other.tag == "Wood")
+        else if (other.tag == "Wood" && isWood)
         {
             isWood = true;
             isWater = false;
             isStone = false;
             isLeaves = false;
         }
-        else if (other.tag == "Water")
+        else if (other.tag == "Water" && isWater)
         {
             isWater = true;
             isStone = false;

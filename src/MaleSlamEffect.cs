@@ -1,8 +1,8 @@
 /*
- * Plays the male's slam landing effect. MaleStateMachine calls CastSpecialEffect on every grounded
- * frame while castingSlam is set, so the effect plays once per slam: it is placed at the male,
- * faced by the argument, and not played again until castingSlam has been cleared. The effect is
- * a scene object apart from the male, so his own flip does not turn it.
+ * Plays the male's slam landing effect. MaleStateMachine calls CastSpecialEffect when the male
+ * lands from a slam, so the effect plays once per slam: it is placed at the male, faced by the
+ * argument, and not played again until castingSlam has been cleared. The effect is a scene object
+ * apart from the male, so his own flip does not turn it.
  */
 using UnityEngine;
 

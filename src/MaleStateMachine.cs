@@ -17,6 +17,8 @@ public class MaleStateMachine : MonoBehaviour
      
     float timer;
 
+    bool slamLanded;
+
     MaleDataModel male;
 
     [HideInInspector]
@@ -51,8 +53,9 @@ public class MaleStateMachine : MonoBehaviour
             StartCoroutine(StillInAir());
             male.isFalling = false;
 
-            if (male.castingSlam == true)
+            if (male.castingSlam == true && !slamLanded)
             {
+                slamLanded = true;
                 MasterAudio.PlaySound("SFX_Power_Slam_01");
 
                 if (slamSpecialEffect != null)
@@ -154,6 +157,7 @@ public class MaleStateMachine : MonoBehaviour
             && cInput.GetAxisRaw("MaleVertical") < -0.8)
         {
             male.castingSlam = true;
+            slamLanded = false;
 
             float isDir = -male.slamSpeed;
 

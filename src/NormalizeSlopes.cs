@@ -82,7 +82,7 @@ public class NormalizeSlopes : MonoBehaviour
 					if (Mathf.Abs(hitBottom[g].normal.x) > 0.1f)
 					{
 						//Slopes
-						character.body2D.velocity = new Vector2(character.body2D.velocity.x - hitBottom[g].normal.x * slopeFriction, character.body2D.velocity.y + slopeAngle);
+						character.body2D.velocity = new Vector2(character.body2D.velocity.x - hitBottom[g].normal.x * slopeFriction, character.body2D.velocity.y);
 
 						//Fix the slope movement on proper velocity sign
 						Vector3 pos = transform.position;

@@ -438,12 +438,15 @@ public class SkeletonAnimHandler : MonoBehaviour
     }
 
     /// <summary>
-    /// Calls function with the two arguments after time seconds of scaled game time.
+    /// Calls function with the two arguments after time seconds of scaled game time, if the body
+    /// clip running then is still the one that ran when it was called.
     /// </summary>
     IEnumerator WaitForAnimClip(Action<float, float> function, float speed, float multiplier, float time = 0.05f)
     {
+        TrackEntry track = currentAnimationTrack;
         yield return new WaitForSeconds(time);
-        function(speed, multiplier);
+        if (track == currentAnimationTrack)
+            function(speed, multiplier);
     }
 
     /// <summary>

@@ -336,16 +336,22 @@ public class CharacterTests : GameTest
         female.Energy = 15f;
         Frames(1);
         Assert.False(female.isGlide);   // out of glide energy
+        Assert.False(particles.activeSelf || Playing("SFX_Power_Fly_Loop_02"));   // nor its sound and particles
         Up(KeyCode.O);
         Frames(1);
         Assert.False(particles.activeSelf);
         Assert.False(Playing("SFX_Power_Fly_Loop_02"));
+        Assert.Equal(100f, female.body2D.gravityScale);   // the glide's gravity given back
 
-        // FemGlide: interact held while falling slows the fall too
+        // FemGlide: interact held while falling slows the fall too; the gravity is halved once and comes back
         float fall = female.body2D.velocity.y, gravity = female.body2D.gravityScale;
-        Hold(1, KeyCode.Semicolon);
+        Down(KeyCode.Semicolon);
+        Frames(5);
         Assert.Equal(gravity / 2f, female.body2D.gravityScale);
         Assert.InRange(female.body2D.velocity.y, fall, -0.5f);
+        Up(KeyCode.Semicolon);
+        Frames(1);
+        Assert.Equal(gravity, female.body2D.gravityScale);
     }
 
     [Fact]
@@ -563,11 +569,27 @@ public class CharacterTests : GameTest
     }
 
     [Fact]
+    public void J31_TheClipAfterAStillClimbPlays()
+    {
+        Play(() => Identified(Box("Vine", new Vector3(0f, 300f, 0f), "Climbable", new Vector2(400f, 800f)), "VineVertical"));
+        Down(KeyCode.A, KeyCode.E);
+        Frames(20);
+        Up(KeyCode.E);
+        Frames(5);             // holds still on the vine, then lets go
+        Up(KeyCode.A);
+        Frames(5);
+        Assert.Equal("InAir", Clip(male));
+        Assert.Equal(0.5f, male.GetComponent<SkeletonAnimation>().state.GetCurrent(0).TimeScale);
+    }
+
+    [Fact]
     public void J32_SlopesPushTheCharacterUpARamp()
     {
         // a 20° ramp rising from the ground at x 180
         Play(() => Scenes.Ground("Ramp", 465f, 103f, 600f, 20f).transform.rotation = Quaternion.Euler(0f, 0f, 20f));
-        Assert.True(male.body2D.velocity.y > 0f);                          // the slanted hit ahead lifts him
+        Frames(60);
+        Assert.Equal(0f, male.transform.position.y, 1);                    // the slanted hit ahead does not lift him
+        Assert.True(male.isOnGround && male.body2D.velocity.y == 0f);
         Assert.Equal(0f, female.body2D.velocity.y);                        // flat ground under her: nothing
         Hold(50, KeyCode.F);
         Assert.True(male.transform.position.y > 80f);                      // he walks up the ramp

@@ -865,6 +865,10 @@ public class WorldTests : GameTest
         Assert.Contains(MasterAudio.Playing, p => p.SoundGroup == "Jump Sounds" && p.Variation == "SFX_Jump_Stone_01");
         EngineHost.RunSeconds(1.5f);         // gravity brings him back down
         Assert.Contains(MasterAudio.Playing, p => p.SoundGroup == "Landing Sounds" && p.Variation == "SFX_Land_Stone_01");
+        Put("Wood Floor", 900, 50, 400, 100, g => g.tag = "Wood");   // next to the stone
+        sounds.transform.position = new Vector3(800, 50, 0);         // into the wood: its enter comes before the stone's exit
+        Frames(2);
+        Assert.True(sounds.isWood && !sounds.isStone);
     }
 
     #endregion
@@ -890,8 +894,12 @@ public class WorldTests : GameTest
         Hold(1, FemaleInteract);             // she takes it over
         Assert.True(Female.body2D.gravityScale == -100 && Male.body2D.gravityScale == 100);
         Assert.False(Male.GetComponent<MaleStateMachine>().isOnAntiGrav);
+        EngineHost.RunSeconds(0.6f);
+        Assert.Equal(Quaternion.identity, Male.transform.rotation);   // upright again
         Hold(50, FemaleLeft);                // leaving the range reverts her
         Assert.True(Female.body2D.gravityScale == 100 && !zone.femalePressed && !zone.isOnAntiGravity);
+        EngineHost.RunSeconds(0.6f);
+        Assert.Equal(Quaternion.identity, Female.transform.rotation);
     }
 
     [Fact]

@@ -265,11 +265,11 @@ namespace UnityEngine
             localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
         }
         static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
-        // Unity normalises a rotation given to a transform; a zero one is the identity
+        // Unity normalises a rotation given to a transform; an all-zero one has no length and stays as given, invalid
         static Quaternion Normalized(Quaternion q)
         {
             float m = Mathf.Sqrt(q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w);
-            return m == 0f ? Quaternion.identity : new Quaternion(q.x / m, q.y / m, q.z / m, q.w / m);
+            return m == 0f ? q : new Quaternion(q.x / m, q.y / m, q.z / m, q.w / m);
         }
 
         public Vector3 position
