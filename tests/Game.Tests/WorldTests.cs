@@ -468,7 +468,7 @@ public class WorldTests : GameTest
 
         Rigidbody2D a = Crate(1000, 100), b = Crate(700, 100);
         Frames(2);
-        Assert.True(a.transform.position == spots[0].position && a.isKinematic && a.tag == "Untagged");
+        Assert.True(a.transform.position == spots[0].position && a.isKinematic && a.tag == "Untagged" && a.transform.rotation == Quaternion.identity);
         Assert.Equal(new Vector2(151, 129), a.GetComponents<BoxCollider2D>()[1].size);
         b.transform.position = new Vector3(1000, 100, 0);
         Frames(2);
