@@ -384,19 +384,19 @@ public class AnimalWhisper : MonoBehaviour
             if (Positions[i] == collisionBottomPosition)
             {
                 // Branches match by offset value, so if two offsets are set equal, the earlier
-                // branch takes that probe. The cast turns the returned Collider2D into true when
+                // branch takes that probe. The returned Collider2D reads as true when
                 // any collider on collisionGroundLayers overlaps the circle.
-                isOnGround = (bool)Physics2D.OverlapCircle(p, collisionRadius, collisionGroundLayers);
+                isOnGround = Physics2D.OverlapCircle(p, collisionRadius, collisionGroundLayers);
             }
             //check the front of the animal and stores it in the wall is touching array
             else if (Positions[i] == collisionFrontPosition)
             {
-                isWallTouching[0] = (bool)Physics2D.OverlapCircle(p, collisionRadius, collisionGroundLayers);
+                isWallTouching[0] = Physics2D.OverlapCircle(p, collisionRadius, collisionGroundLayers);
             }
             //check the rear of the animal and stores it in the wall is touching array
             else if (Positions[i] == collisionRearPosition)
             {
-                isWallTouching[1] = (bool)Physics2D.OverlapCircle(p, collisionRadius, collisionGroundLayers);
+                isWallTouching[1] = Physics2D.OverlapCircle(p, collisionRadius, collisionGroundLayers);
             }
         }
 

@@ -48,7 +48,7 @@ public class BlockSpawner : MonoBehaviour {
                 posBlock.x += blockSize.x;
                 posDanger.x += blockSize.x;
 
-                GameObject goBlock = (GameObject)Instantiate(blockObject, posBlock, Quaternion.identity);
+                GameObject goBlock = Instantiate(blockObject, posBlock, Quaternion.identity);
                 // The parent is placed at the block, so both children fall as one body carried by
                 // its Rigidbody2D.
                 GameObject goParent = new GameObject();
@@ -57,7 +57,7 @@ public class BlockSpawner : MonoBehaviour {
                 Rigidbody2D rb = goParent.AddComponent(typeof(Rigidbody2D)) as Rigidbody2D;
                 rb.gravityScale = objectGravityScale;
 
-                GameObject goDanger = (GameObject)Instantiate(dangerObject, posDanger, Quaternion.identity);
+                GameObject goDanger = Instantiate(dangerObject, posDanger, Quaternion.identity);
 
                 goBlock.transform.parent = goParent.transform;
                 goDanger.transform.parent = goParent.transform;
@@ -87,7 +87,7 @@ public class BlockSpawner : MonoBehaviour {
         _position.x += blockSize.x;
         _pos.x += blockSize.x;
 
-        GameObject goBlock = (GameObject)Instantiate(blockObject, _position, Quaternion.identity);
+        GameObject goBlock = Instantiate(blockObject, _position, Quaternion.identity);
         GameObject goParent = new GameObject();
         goParent.transform.position = _position;
         goParent.name = "Parent Danger";
@@ -96,7 +96,7 @@ public class BlockSpawner : MonoBehaviour {
         // Unlike the pairs from Start, this pair can only fall straight down without turning.
         rb.constraints = RigidbodyConstraints2D.FreezePositionX | RigidbodyConstraints2D.FreezeRotation;
 
-        GameObject goDanger = (GameObject)Instantiate(dangerObject, _pos, Quaternion.identity);
+        GameObject goDanger = Instantiate(dangerObject, _pos, Quaternion.identity);
 
         goBlock.transform.parent = goParent.transform;
         goDanger.transform.parent = goParent.transform;

@@ -54,7 +54,7 @@ public class DragBlock : MonoBehaviour
 
             if (boxes[i] == collisionBottomPosition)
             {
-                isOnGround = (bool)Physics2D.OverlapBox(pos, collisionSize, 0, collisionGroundLayers);
+                isOnGround = Physics2D.OverlapBox(pos, collisionSize, 0, collisionGroundLayers);
             }
         }
     }

@@ -95,7 +95,7 @@ public class ElevatorGun : MonoBehaviour {
 
 
 			if (maleGunManned == true && cInput.GetAxis("MaleInteract") != 0 && hasFired == false) {
-				GameObject temp = (GameObject)Instantiate(projectile, spawnPoint.transform.position, Quaternion.identity);
+				GameObject temp = Instantiate(projectile, spawnPoint.transform.position, Quaternion.identity);
 				gun1FireCount += 1;
 				hasFired = true;
 
@@ -139,7 +139,7 @@ public class ElevatorGun : MonoBehaviour {
 			
 			
 			if (femaleGunManned == true && cInput.GetAxis("FemaleInteract") != 0 && hasFiredFemale == false) {
-				GameObject temp2 = (GameObject)Instantiate(projectile, spawnPoint.transform.position, Quaternion.identity);
+				GameObject temp2 = Instantiate(projectile, spawnPoint.transform.position, Quaternion.identity);
 				gun2FireCount += 1;
 				hasFiredFemale = true;
 				

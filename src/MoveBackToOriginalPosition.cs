@@ -63,7 +63,7 @@ public class MoveBackToOriginalPosition : MonoBehaviour
             }
             else
             {
-                transform.position = (originalPosition);
+                transform.position = originalPosition;
             }
         }
     }

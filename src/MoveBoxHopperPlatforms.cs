@@ -56,7 +56,7 @@ public class MoveBoxHopperPlatforms : MonoBehaviour {
 
 
 		if (isTurnedOn == true) {
-			transform.position = (Vector3)new Vector2(originalPos.x + Mathf.PingPong (moveSpeed * timer, 20000), originalPos.y);
+			transform.position = new Vector2(originalPos.x + Mathf.PingPong (moveSpeed * timer, 20000), originalPos.y);
 		}
 
 		if (transform.position.x >= target.position.x) {

@@ -245,15 +245,15 @@ public class SnakeController : MonoBehaviour {
             if (vectorArray[i] == collisionBottomPosition) {
                 //var for floor collision
 
-                isOnGround = (bool)Physics2D.OverlapCircle(tempPos, collisionRadius, collisionGroundLayers);
+                isOnGround = Physics2D.OverlapCircle(tempPos, collisionRadius, collisionGroundLayers);
             } else if (vectorArray[i] == collisionFrontPosition) {
                 //THIS CAST IS TO DETECT WALL
                 //var for wall in front collision
-                frontRearCheck[0] = (bool)Physics2D.OverlapCircle(tempPos, collisionRadius, collisionGroundLayers);
+                frontRearCheck[0] = Physics2D.OverlapCircle(tempPos, collisionRadius, collisionGroundLayers);
             } else if (vectorArray[i] == collisionRearPosition) {
                 //THIS CAST IS TO DETECT WALL
                 //var for wall behind collision
-                frontRearCheck[1] = (bool)Physics2D.OverlapCircle(tempPos, collisionRadius, collisionGroundLayers);
+                frontRearCheck[1] = Physics2D.OverlapCircle(tempPos, collisionRadius, collisionGroundLayers);
             }
         }
 

@@ -60,7 +60,7 @@ public class ThrowBoxCreator : MonoBehaviour {
 
 			GameObject Temp;
 
-			Temp = (GameObject)Instantiate(throwBox, boxSpawners[i].transform.position, boxSpawners[i].transform.rotation);
+			Temp = Instantiate(throwBox, boxSpawners[i].transform.position, boxSpawners[i].transform.rotation);
 
 			Temp.AddComponent<KillAnimalWithBox>();
 
