@@ -590,8 +590,7 @@ public class Characters : MonoBehaviour
 
             if (_onGround && _checkAxis)
             {
-                float _currentVerticalSpeed = _speed;
-                _rigidbody.velocity = new Vector2(_rigidbody.velocity.x, _currentVerticalSpeed);
+                _rigidbody.velocity = new Vector2(_rigidbody.velocity.x, _speed);
             }
         }
     }

@@ -80,8 +80,6 @@ public class ComplexCamera : MonoBehaviour
             {
                 controlledAnimal = AnimalWhisper.controlledAnimal;
 
-                Vector3 animalPosition = controlledAnimal.transform.position;                
-
                 Camera.main.transform.position = new Vector3(controlledAnimal.transform.position.x, controlledAnimal.transform.position.y, -1000);
             }
         }

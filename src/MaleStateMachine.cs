@@ -139,9 +139,7 @@ public class MaleStateMachine : MonoBehaviour
             male.castingSprint = true;
             male.grab_can = false;
 
-            float temp = (male.sprintSpeed * ((male.isFacingRight == true) ? 1 : -1));
-
-            male.body2D.velocity = new Vector2(temp, male.body2D.velocity.y);
+            male.body2D.velocity = new Vector2(male.sprintSpeed * ((male.isFacingRight == true) ? 1 : -1), male.body2D.velocity.y);
 
             male.Energy -= male.energySprint;
 
@@ -159,9 +157,7 @@ public class MaleStateMachine : MonoBehaviour
             male.castingSlam = true;
             slamLanded = false;
 
-            float isDir = -male.slamSpeed;
-
-            male.body2D.velocity = new Vector2(male.body2D.velocity.x, isDir);
+            male.body2D.velocity = new Vector2(male.body2D.velocity.x, -male.slamSpeed);
             male.Energy -= male.energySlam;
 
             StartCoroutine(StillSlamming());
