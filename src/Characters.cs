@@ -383,7 +383,7 @@ public class Characters : MonoBehaviour
 
     protected virtual void CollisionCheck()
     {
-        bool[] _onWallOnWall = new bool[2]; //OnWall structure - [0] OnRightCollider, [1] OnLeftCollider
+        bool[] _onWall = new bool[2]; //OnWall structure - [0] OnRightCollider, [1] OnLeftCollider
 
         Vector2[] _lateralCollisionChecks = new Vector2[3] { collisionRightPosition, collisionLeftPosition, collisionBottomPosition };
 
@@ -396,12 +396,12 @@ public class Characters : MonoBehaviour
             if (_lateralCollisionChecks[_i] == collisionBottomPosition)
                 isOnGround = Physics2D.OverlapBox(_origin, collisionSize, 0, collisionGroundLayers);
             else if (_lateralCollisionChecks[_i] == collisionRightPosition)
-                _onWallOnWall[0] = Physics2D.OverlapCircle(_origin, collisionRadius, collisionGroundLayers);
+                _onWall[0] = Physics2D.OverlapCircle(_origin, collisionRadius, collisionGroundLayers);
             else if (_lateralCollisionChecks[_i] == collisionLeftPosition)
-                _onWallOnWall[1] = Physics2D.OverlapCircle(_origin, collisionRadius, collisionGroundLayers);
+                _onWall[1] = Physics2D.OverlapCircle(_origin, collisionRadius, collisionGroundLayers);
         }
 
-        Vector3 _negativeY = new Vector3(0, collisionTopDistance, 0);
+        Vector3 _topRay = new Vector3(0, collisionTopDistance, 0);
         Vector3 _origin2 = transform.position;
         _origin2.y += collisionTopPositionOrigin.y;
         _origin2.x += collisionTopPositionOrigin.x;
@@ -418,12 +418,12 @@ public class Characters : MonoBehaviour
         for (int _i = 0; _i < verticalSplitCollision + 1; _i++)
         {
             _lastPosition.x += _distance;
-            if (Physics2D.Raycast(_lastPosition, _negativeY, collisionTopDistance, collisionGroundLayers))
+            if (Physics2D.Raycast(_lastPosition, _topRay, collisionTopDistance, collisionGroundLayers))
             {
                 _rayValue++;
             }
 
-            Debug.DrawRay(_lastPosition, _negativeY, Color.red);
+            Debug.DrawRay(_lastPosition, _topRay, Color.red);
         }
 
         if (_rayValue != 0)
@@ -431,9 +431,9 @@ public class Characters : MonoBehaviour
         else
             isCollidingTop = false;
 
-        if (_onWallOnWall[0] || _onWallOnWall[1])
+        if (_onWall[0] || _onWall[1])
             isOnWall = true;
-        if (!_onWallOnWall[0] && !_onWallOnWall[1])
+        if (!_onWall[0] && !_onWall[1])
             isOnWall = false;
 
         if (isOnGround)

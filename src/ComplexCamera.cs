@@ -30,7 +30,7 @@ public class ComplexCamera : MonoBehaviour
     Vector3 midPoint;
     bool froze;
     float midPointY;
-    float velZ;
+    float cameraOffsetYVelocity;
 
     float originalShakeDuration;
 
@@ -179,14 +179,14 @@ public class ComplexCamera : MonoBehaviour
 
         if (maleCharacter.transform.position.y >= heightMult1 || femaleCharacter.transform.position.y >= heightMult1)
         {            
-            cameraOffsetY = Mathf.SmoothDamp(cameraOffsetY, 100, ref velZ, 5 * Time.deltaTime);
+            cameraOffsetY = Mathf.SmoothDamp(cameraOffsetY, 100, ref cameraOffsetYVelocity, 5 * Time.deltaTime);
         }
 
         else if (maleCharacter.transform.position.y < heightMult1)
         {
             if (femaleCharacter.transform.position.y < heightMult1)
             {                
-                cameraOffsetY = Mathf.SmoothDamp(cameraOffsetY, 200, ref velZ, 5 * Time.deltaTime);
+                cameraOffsetY = Mathf.SmoothDamp(cameraOffsetY, 200, ref cameraOffsetYVelocity, 5 * Time.deltaTime);
             }                     
         }         
     }

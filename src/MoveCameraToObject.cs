@@ -106,12 +106,12 @@ public class MoveCameraToObject : MonoBehaviour
             timer += Time.deltaTime;
 
             Camera.main.GetComponent<ComplexCamera>().enabled = false;
-            Vector3 newCameraPosition = Camera.main.transform.position;
+            Vector3 currentCameraPosition = Camera.main.transform.position;
             Vector3 targetCameraPosition = targetObject.transform.position;
             // t = transitionSpeed * deltaTime closes a fixed fraction of the gap each frame: at 1
             // and 60 fps about 1.7%. The camera eases in and may not arrive before waitTime. Z is
             // kept unchanged.
-            Camera.main.transform.position = Vector3.Lerp(newCameraPosition, new Vector3(targetCameraPosition.x, targetCameraPosition.y, newCameraPosition.z), transitionSpeed * Time.deltaTime);
+            Camera.main.transform.position = Vector3.Lerp(currentCameraPosition, new Vector3(targetCameraPosition.x, targetCameraPosition.y, currentCameraPosition.z), transitionSpeed * Time.deltaTime);
 
             // didFreeze makes FreezeMovement(true) run once per pan and lets the end block
             // unfreeze only players this script froze.

@@ -62,9 +62,9 @@ public class NightKingBehavior : MonoBehaviour
 	//Flip boss by flipping the scale
 	void FlipBossScale()
 	{
-		Vector3 newPos = transform.localScale;
-		newPos.x *= -1;
-		transform.localScale = newPos;
+		Vector3 newScale = transform.localScale;
+		newScale.x *= -1;
+		transform.localScale = newScale;
 	}
 
 	void MoveState()

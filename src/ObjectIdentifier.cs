@@ -57,13 +57,13 @@ public class ObjectIdentifier : MonoBehaviour
 		else return;
 	}
 
-	public void DetachOwner(bool sex = true, bool care = false)
+	public void DetachOwner(bool sex = true, bool clearPressing = false)
 	{
 		isBeingUsed = false;
 		isTriggering = false;
 		bothWithinRange = false;
 
-		if (care == true)
+		if (clearPressing == true)
 		{
 			if (sex == true)
 			{

@@ -640,7 +640,7 @@ public class SkeletonAnimHandler : MonoBehaviour
             return;
 
         string clip = String.Empty;
-        bool l = false;
+        bool clipLoop = false;
 
         for (int i = 0; i < animClip.Length; i++)
         {
@@ -649,13 +649,13 @@ public class SkeletonAnimHandler : MonoBehaviour
             {
                 clip = animClip[i].clip;
                 if (loop != animClip[i].loop)
-                    l = loop;
+                    clipLoop = loop;
                 else
-                    l = animClip[i].loop;
+                    clipLoop = animClip[i].loop;
             }
         }
 
-        currentAnimationTrack = skeletonAnimation.state.SetAnimation(0, clip, l);
+        currentAnimationTrack = skeletonAnimation.state.SetAnimation(0, clip, clipLoop);
         currentAnimationTrack.timeScale = speed;
         currentAnimClip = clipId;
     }

@@ -66,20 +66,20 @@ namespace UnityStandardAssets.ImageEffects
             // Three vertices per triangle make at most 64998 vertices per mesh.
             int maxTrisPerBatch = 21666;
 
-            int trisFloat = totalWidth * totalHeight;
-            currentTris = trisFloat;
+            int totalTris = totalWidth * totalHeight;
+            currentTris = totalTris;
 
             // Example: 320 × 240 = 76800 triangles, so ceil(76800 / 21666) = 4 meshes of 21666,
             // 21666, 21666 and 11802. A zero-size grid gives an empty array, which HasMeshes then
             // treats as valid.
-            int meshCount = Mathf.CeilToInt((1f * trisFloat) / (1f * maxTrisPerBatch));
+            int meshCount = Mathf.CeilToInt((1f * totalTris) / (1f * maxTrisPerBatch));
             meshes = new Mesh[meshCount];
 
             int tris = 0;
             int meshIndex = 0;
-            for (tris = 0; tris < trisFloat; tris += maxTrisPerBatch)
+            for (tris = 0; tris < totalTris; tris += maxTrisPerBatch)
             {
-                int thisTris = Mathf.FloorToInt(Mathf.Clamp(trisFloat - (tris), 0, maxTrisPerBatch));
+                int thisTris = Mathf.FloorToInt(Mathf.Clamp(totalTris - (tris), 0, maxTrisPerBatch));
 
                 meshes[meshIndex] = GetMesh(thisTris, tris, totalWidth, totalHeight);
                 meshIndex++;
