@@ -30,7 +30,7 @@ public class TeleportBox : MonoBehaviour
 			rigi.freezeRotation = true;
 			rigi.isKinematic = true;
 			other.tag = "Untagged";
-			other.GetComponent<Transform>().rotation = new Quaternion(0, 0, 0, 1);
+			other.GetComponent<Transform>().rotation = Quaternion.identity;
 			BoxCollider2D col = other.gameObject.AddComponent<BoxCollider2D>();
 			col.sharedMaterial = new PhysicsMaterial2D("BlockStairs");
 			col.sharedMaterial.friction = 0;

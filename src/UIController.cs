@@ -36,7 +36,7 @@ public class UIController : MonoBehaviour {
     /// The panel currently open, compared against MENUINDEXES values to decide where Cancel goes
     /// back to.
     /// </summary>
-    int menuIndex = 0;
+    int menuIndex = (int)(MENUINDEXES.PAUSE);
     /// <summary>
     /// The selection saved by OnPointerEnter so OnPointerExit can restore it.
     /// </summary>
@@ -95,7 +95,7 @@ public class UIController : MonoBehaviour {
                 //then turn on the Pause Menu
                 pauseMenuPanel.SetActive(true);
                 // Each new pause starts back on the main pause panel.
-                menuIndex = 0;
+                menuIndex = (int)(MENUINDEXES.PAUSE);
                 didPause = true;
             }
             else if (isViewingOtherMenu && didPause)
@@ -267,7 +267,7 @@ public class UIController : MonoBehaviour {
             GameController.gController.isPaused = false;
             isViewingOtherMenu = false;
             didPause = false;
-            menuIndex = 0;
+            menuIndex = (int)(MENUINDEXES.PAUSE);
             pauseMenuPanel.SetActive(false);
             GameController.gController.grayScale.enabled = false;
             soloWaterMark.SetActive(false);
